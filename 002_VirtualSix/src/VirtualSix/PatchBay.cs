@@ -1,0 +1,26 @@
+using VCommon;
+
+namespace VirtualSix
+{
+    public class PatchBay
+    {
+        private Patching patching;
+        private EBay bay;
+        private PatchLayer[] patchLayer;
+
+        public PatchBay(
+              Patching patching
+            , EBay bay
+            )
+        {
+            this.patching = patching;
+            this.bay = bay;
+
+            patchLayer = new PatchLayer[4];
+            for (int i = 0; i < patchLayer.Length; i++)
+            {
+                patchLayer[i] = new PatchLayer(this.patching, this.bay, i);
+            }
+        }
+    }
+}

@@ -1,0 +1,18 @@
+namespace VirtualSix
+{
+    #region enums
+
+    // console playback state
+    public enum PlayState
+    {
+        invalid,
+        NotPlaying,
+        Playing,
+        Paused,
+        Recording
+    }
+
+
+
+    #endregion
+}

@@ -1,0 +1,29 @@
+using System.Windows;
+using VCommon.IPC;
+using VCommon;
+using VirtualSix.Plugin;
+using SmartControlInternal;
+using Microsoft.WindowsAPICodePack.Taskbar;
+using VCommon.Win32;
+using VCommon.Extension;
+
+namespace VirtualSix
+{
+    public class StratGUI_Vista : IStratGUI
+    {
+        public MessageBoxResult SCMessageBox(
+           string messageBoxText,
+           string caption,
+           MessageBoxButton button,
+           MessageBoxImage icon,
+           MessageBoxResult defaultResult,
+           string FooterText)
+        {
+            return StratGUITaskMsg.SCMessageBox(messageBoxText, caption, button, icon, defaultResult, FooterText);
+        }
+
+        public void SetTaskbarProgressValue(short val, short max)
+        {
+        }
+    }
+}

@@ -1,0 +1,23 @@
+namespace nsIOModuleDatabase
+{
+    enum EDbObjectManagerErrCode
+    {
+        E_DB_OBJ_MGR_ERR_SUCCESS = 0,
+        E_DB_OBJ_MGR_NULL_POINTER_ERROR,
+        E_DB_OBJ_MGR_OUT_OF_MEMORY,
+        E_DB_OBJ_MGR_BUFFER_OVERRUN,
+        E_DB_OBJ_MGR_LIST_EMPTY,
+        E_DB_OBJ_MGR_DUPLICATE_ENTRY,
+        E_DB_OBJ_MGR_INDEX_PAST_END,
+        E_DB_OBJ_MGR_INDEX_AT_END,
+        E_DB_OBJ_MGR_INDEX_AT_START,
+        E_DB_OBJ_MGR_INDEX_NOT_VALID,
+        E_DB_OBJ_MGR_OBJECT_NOT_FOUND,
+        E_DB_OBJ_MGR_INVALID_RANGE_ID,
+        E_DB_OBJ_MGR_INVALID_TYPE,
+        E_DB_OBJ_MGR_GENERAL_ERROR,
+
+        E_DB_OBJ_MGR_NUM_ERROR_CODES
+    };
+
+}

@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+
+namespace nsWindowType
+{
+    public enum eWindowTypes
+    {
+	    eFULLSCREEN,
+	    eSPLASHSCREEN,
+	    eDIALOG
+    };
+}
