@@ -9,7 +9,6 @@
  */
 namespace VirtualSix {
   using Divelements.SandDock;
-  using MHDataLib;
   using System;
   using System.ComponentModel;
   using System.Diagnostics;

@@ -6,6 +6,7 @@ using System.Windows;
 using System.Runtime.InteropServices;
 using MHxD;
 using System.Xml.Serialization;
+using VCommon.HAL;
 
 namespace VirtualSix
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Xml.XPath;
 using MHxD;
-using Debug;
 
 namespace VirtualSix
 {

@@ -1,9 +1,7 @@
-using DbInterface;
 using Divelements.SandDock;
 using Microsoft.Win32;
 using Microsoft.Windows.Controls.Ribbon;
 using MHxD;
-using MHxS;
 using System;
 using System.ComponentModel;
 using System.IO;
@@ -13,7 +11,6 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Threading;
-using VirtualSix.ZenleLix;
 using VirtualSix.Properties;
 using DataFormats = System.Windows.DataFormats;
 using FileMode = System.IO.FileMode;

@@ -8,6 +8,7 @@ using System;
 using System.Windows;
 using Microsoft.VisualBasic.ApplicationServices;
 using System.Runtime.Serialization;
+using VCommon.HAL;
 
 namespace VirtualSix
 {

@@ -6,7 +6,6 @@ using System.Net.Sockets;
 
 using System.Runtime.InteropServices;
 using System.Windows;
-using DebugLogging;
 
 namespace VirtualSix
 {

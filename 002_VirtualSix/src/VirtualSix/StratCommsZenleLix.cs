@@ -8,6 +8,7 @@ using System.Windows;
 using System.Windows.Controls;
 using VCommon;
 using System.Threading;
+using VCommon.HAL;
 
 namespace VirtualSix
 {

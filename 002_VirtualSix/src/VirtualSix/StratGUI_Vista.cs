@@ -1,11 +1,6 @@
 using System.Windows;
-using VCommon.IPC;
 using VCommon;
-using VirtualSix.Plugin;
-using SmartControlInternal;
 using Microsoft.WindowsAPICodePack.Taskbar;
-using VCommon.Win32;
-using VCommon.Extension;
 
 namespace VirtualSix
 {

@@ -20,7 +20,6 @@ namespace VirtualSix
     using System.Globalization;
     using System.IO;
     using System.Reflection;
-    using System.Runtime.InteropServices.WindowsRuntime;
     using System.Threading;
     using System.Windows;
     using System.Windows.Forms;

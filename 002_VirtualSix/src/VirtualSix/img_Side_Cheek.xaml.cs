@@ -5,7 +5,6 @@ using System.Windows.Media.Animation;
 using System.Net.NetworkInformation;
 using System.Windows.Threading;
 using VCommon;
-using SandRibbon;
 
 namespace VirtualSix
 {

@@ -3,9 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
-using nsNotifications;
-using nsSimVars;
-using nsConstants;
 
 namespace VirtualSix
 {

@@ -1,9 +1,3 @@
-using nsD21Client;
-using nsAppInterface;
-using nsD21ErrorMan;
-using nsCommonClasses;
-using nsVersionHistory;
-using nsConsoleConfigUtility;
 
 using System.IO.Ports;
 using System.Timers;
