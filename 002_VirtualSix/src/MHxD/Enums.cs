@@ -297,4 +297,29 @@ namespace MHxD
         TRI_SW_FLASHING_FAST_I = 3,
         TRI_SW_FLASHING_FAST_II = 4,
     }
+
+    /// <summary>
+    /// Console models; the value is passed to and from the engine as an int.
+    /// </summary>
+    public enum eConsoleTypes
+    {
+        NONE = 0,
+        MHXD_TYPE_1 = 1,
+        MHXD_TYPE_2 = 2,
+        MHXD_TYPE_3 = 3,
+        MHXD_TYPE_T = 4,
+        E_CONSOLE_TYPE_ZENLELIX_16_FADER = 5,
+        E_CONSOLE_TYPE_ZENLELIX_24_FADER = 6,
+        E_CONSOLE_TYPE_ZENLELIX_32_FADER = 7,
+    }
+
+    /// <summary>
+    /// The family a console model belongs to.
+    /// </summary>
+    public enum eConsoleGroup
+    {
+        CONSOLEGROUP_invalid = 0,
+        CONSOLEGROUP_Si = 1,
+        CONSOLEGROUP_SiCompact = 2,
+    }
 }
