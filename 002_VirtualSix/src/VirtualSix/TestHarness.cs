@@ -292,7 +292,7 @@ namespace VirtualSix {
 			return testCasePassed;
 		}
 		static bool IsOLed(TestCaseStatement statement, int timeout) {
-			if (statement.OLedSubObjType >= eOLedInfo.TOP_LEFT && statement.OLedSubObjType <= eOLedInfo.BOTTOM_RIGHT) {
+			if (statement.OLedSubObjType >= OLedSubObjType.LINE1 && statement.OLedSubObjType <= OLedSubObjType.LINE12) {
 				return IsOLed(statement, statement.SubObjText, timeout);
 			}
 			return IsOLed(statement, statement.Val, timeout);
