@@ -1105,7 +1105,7 @@ namespace VirtualSix
 
         private DockableWindow SandDockCreateTestHarnessPanel()
         {
-            testHarnessWindow = new TestHarnessWindow();
+            VirtualSiInterface.TestHarnessWindow = testHarnessWindow = new TestHarnessWindow();
             testHarnessWindow.Background = (SolidColorBrush)System.Windows.Application.Current.TryFindResource("col_TALVITRA_GRAY");
             var viewBox = new Viewbox();
             viewBox.Child = testHarnessWindow;
