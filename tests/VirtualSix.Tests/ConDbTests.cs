@@ -1,0 +1,398 @@
+/*
+ * The show database jobs through ConDb, joined to the console engine as the program joins it (here
+ * the stand-in that stubs/ConsoleEngine.targets builds). Every test starts from a new show, made the
+ * way ClearShow makes it once the user has confirmed (its MessageBox can't run here).
+ */
+using System;
+using System.IO;
+using MHxD;
+using VCommon.HAL;
+using Xunit;
+
+namespace VirtualSix.Tests
+{
+    public class ConDbTests
+    {
+        private readonly ConDb db = ConDb.Instance;
+
+        public ConDbTests()
+        {
+            ConDb.NativeMethods.eNewShow();
+        }
+
+        private UInt32 CreateCuelist(string name)
+        {
+            UInt32 id = 0;
+            Assert.Equal(DBErrcode.DB_ERR_SUCCESS, db.CreateCuelist(name, ref id));
+            return id;
+        }
+
+        /// <summary>Makes the cuelist active and stores a cue (with its snapshot) at its end.</summary>
+        private UInt32 StoreCue(UInt32 cuelist, string name, out UInt32 snapshot)
+        {
+            UInt32 cue = 0;
+            snapshot = 0;
+            db.ActiveCuelist = cuelist;
+            Assert.Equal(DBErrcode.DB_ERR_SUCCESS, db.CreateCueInActiveCuelist(name, ref cue, ref snapshot));
+            return cue;
+        }
+
+        private string CueName(UInt32 cuelist, UInt32 cue)
+        {
+            string name = null;
+            Assert.Equal(DBErrcode.DB_ERR_SUCCESS, db.GetCueName(cuelist, cue, ref name));
+            return name;
+        }
+
+        private UInt16 CueIndex(UInt32 cuelist, UInt32 cue)
+        {
+            UInt16 index = 0;
+            Assert.Equal(DBErrcode.DB_ERR_SUCCESS, db.GetCueIndex(cuelist, cue, ref index));
+            return index;
+        }
+
+        private UInt16 RefCount(UInt32 snapshot)
+        {
+            UInt16 count = 0;
+            Assert.Equal(DBErrcode.DB_ERR_SUCCESS, db.GetSnapshotRefCount(snapshot, ref count));
+            return count;
+        }
+
+        #region Show
+
+        [Fact]
+        public void NewShowLeavesNothingOfTheOldShow()
+        {
+            db.ShowName = "Gala";
+            db.SetShowVersion(2, 0, 3);
+            UInt32 snapshot;
+            StoreCue(CreateCuelist("Main"), "Opening", out snapshot);
+
+            ConDb.NativeMethods.eNewShow();
+
+            Assert.Equal("(default show)", db.ShowName);
+            Assert.Equal("", db.ShowFilePath);
+            Assert.Equal("", db.ShowFileName);
+            Assert.Equal(0, db.CuelistCount);
+            Assert.Equal(0, db.SnapshotCount);
+            UInt16 major, minor, build;
+            db.GetShowVersion(out major, out minor, out build);
+            Assert.Equal(0, major + minor + build);
+            Assert.Equal(eConsoleTypes.NONE, db.ShowDeskType);
+        }
+
+        [Fact]
+        public void ExportThenImportGivesBackTheSameShow()
+        {
+            DirectoryInfo folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
+            try
+            {
+                db.ShowFolderInfo = folder;
+                db.ShowName = "Gala";
+                db.ShowNotes = "Two lines\n\tof notes \\ more";
+                db.SetShowVersion(2, 0, 3);
+                db.ShowDeskType = eConsoleTypes.MHXD_TYPE_2;
+                UInt32 cuelist = CreateCuelist("Main");
+                db.SetCuelistNotes(cuelist, "Act one");
+                db.SetCuelistRecallFilter(cuelist, RecallScope.CH_EQ | RecallScope.BUS_ON);
+                UInt32 snapshot;
+                UInt32 cue = StoreCue(cuelist, "Opening", out snapshot);
+                db.SetCueNotes(cuelist, cue, "Lights up");
+                db.SetCueMidiConfig(cuelist, cue, true, 12, false, 3);
+                db.SetCueHiQnetConfig(cuelist, cue, true, 7);
+                db.SetSnapshotNotes(snapshot, "Band on stage");
+                db.RecallCue(cuelist, cue);
+
+                Assert.Equal(DBErrcode.DB_ERR_SUCCESS, db.ExportShow());
+                Assert.False(ConDb.NodeDirty);
+                ConDb.NativeMethods.eNewShow();
+                // What ImportShow("Gala", true) runs; the method can't be compiled here, as it names MessageBox.
+                Assert.Equal(DBErrcode.DB_ERR_SUCCESS, ConDb.NativeMethods.Import("Gala"));
+
+                Assert.Equal("Gala", db.ShowName);
+                Assert.Equal("Two lines\n\tof notes \\ more", db.ShowNotes);
+                Assert.Equal(folder.FullName + Path.DirectorySeparatorChar, db.ShowFilePath);
+                Assert.Equal("Gala", db.ShowFileName);
+                UInt16 major, minor, build;
+                db.GetShowVersion(out major, out minor, out build);
+                Assert.Equal((2, 0, 3), (major, minor, build));
+                Assert.Equal(eConsoleTypes.MHXD_TYPE_2, db.ShowDeskType);
+                Assert.Equal(cuelist, db.ActiveCuelist);
+                string text = null;
+                db.GetCuelistNotes(cuelist, ref text);
+                Assert.Equal("Act one", text);
+                RecallScope filter = RecallScope.NONE;
+                db.GetCuelistRecallFilter(cuelist, ref filter);
+                Assert.Equal(RecallScope.CH_EQ | RecallScope.BUS_ON, filter);
+                UInt32 active;
+                db.GetActiveCue(cuelist, out active);
+                Assert.Equal(cue, active);
+                Assert.Equal("Opening", CueName(cuelist, cue));
+                db.GetCueNotes(cuelist, cue, ref text);
+                Assert.Equal("Lights up", text);
+                bool progChange = false, omniOn = true, venueRecall = false;
+                int progNumber = 0, channel = 0, venueNumber = 0;
+                db.GetCueMidiConfig(cuelist, cue, ref progChange, ref progNumber, ref omniOn, ref channel);
+                Assert.Equal((true, 12, false, 3), (progChange, progNumber, omniOn, channel));
+                db.GetCueHiQnetConfig(cuelist, cue, ref venueRecall, ref venueNumber);
+                Assert.Equal((true, 7), (venueRecall, venueNumber));
+                db.GetSnapshotNotes(snapshot, ref text);
+                Assert.Equal("Band on stage", text);
+                Assert.Equal(1, RefCount(snapshot));
+            }
+            finally
+            {
+                folder.Delete(true);
+            }
+        }
+
+        #endregion
+
+        #region Cuelists
+
+        [Fact]
+        public void CreatedCuelistsFollowInOrderAndCanBeRenamed()
+        {
+            UInt32 main = CreateCuelist("Main");
+            UInt32 encore = CreateCuelist("Encore");
+
+            Assert.Equal(2, db.CuelistCount);
+            UInt32 id = 0;
+            db.GetFirstCuelist(ref id);
+            Assert.Equal(main, id);
+            db.GetNextCuelist(ref id);
+            Assert.Equal(encore, id);
+            Assert.Equal(DBErrcode.DB_INDEX_PAST_END, db.GetNextCuelist(ref id));
+
+            Assert.Equal(DBErrcode.DB_ERR_SUCCESS, db.SetCuelistName(encore, "Finale"));
+            string name = null;
+            db.GetCuelistName(encore, ref name);
+            Assert.Equal("Finale", name);
+        }
+
+        [Fact]
+        public void MovedCuelistTakesTheNewIndex()
+        {
+            UInt32 first = CreateCuelist("First");
+            CreateCuelist("Second");
+            UInt32 third = CreateCuelist("Third");
+
+            Assert.Equal(DBErrcode.DB_ERR_SUCCESS, db.MoveCuelist(third, 0));
+
+            UInt16 index = 9;
+            db.GetCuelistIndex(third, ref index);
+            Assert.Equal(0, index);
+            db.GetCuelistIndex(first, ref index);
+            Assert.Equal(1, index);
+        }
+
+        [Fact]
+        public void CopiedCuelistHoldsCopiesOfTheCues()
+        {
+            UInt32 main = CreateCuelist("Main");
+            UInt32 snapshot;
+            UInt32 cue = StoreCue(main, "Opening", out snapshot);
+
+            UInt32 copy = 0;
+            Assert.Equal(DBErrcode.DB_ERR_SUCCESS, db.CopyCuelist(main, 0, "Spare", ref copy));
+
+            Assert.NotEqual(main, copy);
+            string name = null;
+            db.GetCuelistName(copy, ref name);
+            Assert.Equal("Spare", name);
+            UInt16 index = 9;
+            db.GetCuelistIndex(copy, ref index);
+            Assert.Equal(0, index);
+            UInt16 count;
+            db.GetCueCount(copy, out count);
+            Assert.Equal(1, count);
+            Assert.Equal("Opening", CueName(copy, cue));
+            Assert.Equal(2, RefCount(snapshot));
+        }
+
+        [Fact]
+        public void DeletedCuelistIsGoneAndItsNameIsLeftAlone()
+        {
+            UInt32 main = CreateCuelist("Main");
+            CreateCuelist("Encore");
+
+            Assert.Equal(DBErrcode.DB_ERR_SUCCESS, db.DeleteCuelist(main));
+
+            Assert.Equal(1, db.CuelistCount);
+            string name = "unchanged";
+            Assert.Equal(DBErrcode.DB_INVALID_CUELIST_ID, db.GetCuelistName(main, ref name));
+            Assert.Equal("unchanged", name);
+        }
+
+        [Fact]
+        public void SelectedAndActiveCuelistsAreKeptApart()
+        {
+            UInt32 main = CreateCuelist("Main");
+            UInt32 encore = CreateCuelist("Encore");
+
+            db.SelectedCuelist = encore;
+            db.ActiveCuelist = main;
+
+            Assert.Equal(encore, db.SelectedCuelist);
+            Assert.Equal(main, db.ActiveCuelist);
+            Assert.True(ConDb.NodeDirty);
+        }
+
+        #endregion
+
+        #region Cues
+
+        [Fact]
+        public void CreatedCueTakesItsIndexAndSnapshot()
+        {
+            UInt32 main = CreateCuelist("Main");
+            UInt32 snapshot;
+            UInt32 opening = StoreCue(main, "Opening", out snapshot);
+
+            UInt32 preset = 0;
+            Assert.Equal(DBErrcode.DB_ERR_SUCCESS, db.CreateCue(main, snapshot, 0, "Preset", ref preset));
+
+            UInt32 first;
+            db.GetFirstCue(main, out first);
+            Assert.Equal(preset, first);
+            Assert.Equal(1, CueIndex(main, opening));
+            Assert.Equal("Preset", CueName(main, preset));
+            Assert.Equal(2, RefCount(snapshot));
+        }
+
+        [Fact]
+        public void MovedCueTakesTheNewIndex()
+        {
+            UInt32 main = CreateCuelist("Main");
+            UInt32 snapshot;
+            UInt32 first = StoreCue(main, "First", out snapshot);
+            UInt32 second = StoreCue(main, "Second", out snapshot);
+
+            Assert.Equal(DBErrcode.DB_ERR_SUCCESS, db.MoveCue(main, first, 1));
+
+            Assert.Equal(0, CueIndex(main, second));
+            Assert.Equal(1, CueIndex(main, first));
+        }
+
+        [Fact]
+        public void CopiedCueRecallsTheSameSnapshot()
+        {
+            UInt32 main = CreateCuelist("Main");
+            UInt32 snapshot;
+            UInt32 opening = StoreCue(main, "Opening", out snapshot);
+
+            UInt32 copy = 0;
+            Assert.Equal(DBErrcode.DB_ERR_SUCCESS, db.CopyCue(main, opening, 0, "Reprise", ref copy));
+
+            Assert.NotEqual(opening, copy);
+            Assert.Equal(0, CueIndex(main, copy));
+            Assert.Equal("Reprise", CueName(main, copy));
+            Assert.Equal(2, RefCount(snapshot));
+        }
+
+        [Fact]
+        public void DeletedCueIsGoneAndReleasesItsSnapshot()
+        {
+            UInt32 main = CreateCuelist("Main");
+            UInt32 snapshot;
+            UInt32 opening = StoreCue(main, "Opening", out snapshot);
+
+            Assert.Equal(DBErrcode.DB_ERR_SUCCESS, db.DeleteCue(main, opening));
+
+            UInt16 count;
+            db.GetCueCount(main, out count);
+            Assert.Equal(0, count);
+            Assert.Equal(0, RefCount(snapshot));
+        }
+
+        [Fact]
+        public void RecalledCueBecomesTheActiveCue()
+        {
+            UInt32 main = CreateCuelist("Main");
+            UInt32 snapshot;
+            UInt32 first = StoreCue(main, "First", out snapshot);
+            StoreCue(main, "Second", out snapshot);
+
+            Assert.Equal(DBErrcode.DB_ERR_SUCCESS, db.RecallCue(main, first));
+
+            UInt32 active;
+            db.GetActiveCue(main, out active);
+            Assert.Equal(first, active);
+        }
+
+        [Fact]
+        public void RecallNextStepsThroughTheCuesToTheEnd()
+        {
+            UInt32 main = CreateCuelist("Main");
+            UInt32 snapshot;
+            UInt32 first = StoreCue(main, "First", out snapshot);
+            UInt32 second = StoreCue(main, "Second", out snapshot);
+
+            UInt32 recalled = 0;
+            db.RecallNextCue(main, ref recalled);
+            Assert.Equal(first, recalled);
+            db.RecallNextCue(main, ref recalled);
+            Assert.Equal(second, recalled);
+            Assert.Equal(DBErrcode.DB_INDEX_PAST_END, db.RecallNextCue(main, ref recalled));
+            UInt32 active;
+            db.GetActiveCue(main, out active);
+            Assert.Equal(second, active);
+        }
+
+        #endregion
+
+        #region Snapshots
+
+        [Fact]
+        public void StoredCueMakesASnapshotThatCanBeRenamedAndDeleted()
+        {
+            UInt32 main = CreateCuelist("Main");
+            UInt32 snapshot;
+            UInt32 opening = StoreCue(main, "Opening", out snapshot);
+
+            Assert.Equal(1, db.SnapshotCount);
+            UInt32 first = 0;
+            db.GetFirstSnapshot(ref first);
+            Assert.Equal(snapshot, first);
+            Assert.Equal(DBErrcode.DB_ERR_SUCCESS, db.SetSnapshotName(snapshot, "Band"));
+            string name = null;
+            db.GetSnapshotName(snapshot, ref name);
+            Assert.Equal("Band", name);
+
+            db.DeleteCue(main, opening);
+            Assert.Equal(DBErrcode.DB_ERR_SUCCESS, db.DeleteSnapshot(snapshot));
+            Assert.Equal(0, db.SnapshotCount);
+        }
+
+        #endregion
+
+        #region ConDb's exceptions
+
+        [Fact]
+        public void SelectionsNotYetSetThrowNotSet()
+        {
+            Assert.Throws<ConDbNotSetException>(() => db.ActiveCuelist);
+            Assert.Throws<ConDbNotSetException>(() => db.SelectedCuelist);
+            Assert.Throws<ConDbNotSetException>(() => db.SelectedSnapshot);
+        }
+
+        [Fact]
+        public void ActivatingAnUnknownCuelistThrowsInvalidCuelistId()
+        {
+            Assert.Throws<ConDbInvalidCuelistIdException>(() => db.ActiveCuelist = 999);
+        }
+
+        [Fact]
+        public void AfterDisposeTheDatabaseIsGoneAndEveryGetterThrows()
+        {
+            db.Dispose();
+
+            Assert.Equal(DBErrcode.DB_NO_ACTIVE_SHOW, Assert.Throws<ConDbException>(() => db.ActiveCuelist).m_err);
+            Assert.Equal(DBErrcode.DB_NO_ACTIVE_SHOW, Assert.Throws<ConDbException>(() => db.ActiveCuelist = 1).m_err);
+            Assert.Equal(DBErrcode.DB_NO_ACTIVE_SHOW, Assert.Throws<ConDbException>(() => db.SelectedCuelist).m_err);
+            Assert.Equal(DBErrcode.DB_NO_ACTIVE_SHOW, Assert.Throws<ConDbException>(() => db.SelectedSnapshot).m_err);
+        }
+
+        #endregion
+    }
+}
