@@ -2577,8 +2577,8 @@ namespace VirtualSix
 
         /// <summary>
         /// Passes each configuration entry to the card slot named by its ExpansionSlotIndex, which
-        /// must be within cardSlots. An entry with IO type NONE ends the scan, so later entries are
-        /// ignored, and a null array does nothing.
+        /// must be within cardSlots. An entry with the invalid (unused) IO type ends the scan, so
+        /// later entries are ignored, and a null array does nothing.
         /// </summary>
         private void SetupPatchGrid(PatchConfig[] patchConfigs)
         {
@@ -2587,7 +2587,7 @@ namespace VirtualSix
             {
                 foreach (PatchConfig patchConfig in patchConfigs)
                 {
-                    if (patchConfig.LogicalIOType == EIOType.E_IO_TYPE_NONE)
+                    if (patchConfig.LogicalIOType == nsIOModuleDatabase.ELogicalIOType.E_LOGICAL_IO_TYPE_INVALID)
                     {
                         break;
                     }
