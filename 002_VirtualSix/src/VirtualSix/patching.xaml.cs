@@ -918,7 +918,7 @@ namespace VirtualSix
         /// patchGridPhysChannelsPerModule. For example, with 16 per module and 32 bus destinations,
         /// DestChannel 20 gives AnalogB column 3.
         /// </summary>
-        public SPhysChannelInfo moduleAndOffsetFromDestChannel(VCommon.Patch patch)
+        public SPhysChannelInfo moduleAndOffsetFromDestChannel(Patch patch)
         {
             SPhysChannelInfo info;
             int modNumber = 0;
@@ -2157,7 +2157,7 @@ namespace VirtualSix
         {
             patchGridMain.RemoveAllCells();
 
-            foreach (VCommon.Patch patch in patches)
+            foreach (Patch patch in patches)
             {
                 PatchEvent patchEvent = new PatchEvent();
                 patchEvent.PatchAction = EPatchActionType.E_PATCH_ACTION_TYPE_ADD;

@@ -1,0 +1,8 @@
+using System;
+
+namespace VirtualSix
+{
+    public class PatchesUpdatedEventArgs : EventArgs
+    {
+    }
+}
