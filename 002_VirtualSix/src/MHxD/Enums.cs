@@ -246,6 +246,8 @@ namespace MHxD
         TRI_SW_COLOUR_PURPLE = 6,
         TRI_SW_COLOUR_WHITE = 7,
         TRI_SW_COLOUR_LT_CYAN = 8,
+        Green = TRI_SW_COLOUR_GREEN,
+        Unlit = TRI_SW_COLOUR_OFF,
     }
 
     /// <summary>

@@ -490,5 +490,6 @@ namespace VirtualSix
         EPellenorCompact = 0x02,
         EPellenorD21 = 0x04,
         EValvalixD21 = 0x08,
+        compactStageBoxIO = 0x10,
     }
 }
