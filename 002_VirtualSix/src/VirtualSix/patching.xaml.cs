@@ -918,7 +918,7 @@ namespace VirtualSix
         /// patchGridPhysChannelsPerModule. For example, with 16 per module and 32 bus destinations,
         /// DestChannel 20 gives AnalogB column 3.
         /// </summary>
-        public SPhysChannelInfo moduleAndOffsetFromDestChannel(VCommon.Patch patch)
+        public SPhysChannelInfo moduleAndOffsetFromDestChannel(Patch patch)
         {
             SPhysChannelInfo info;
             int modNumber = 0;
@@ -2157,7 +2157,7 @@ namespace VirtualSix
         {
             patchGridMain.RemoveAllCells();
 
-            foreach (VCommon.Patch patch in patches)
+            foreach (Patch patch in patches)
             {
                 PatchEvent patchEvent = new PatchEvent();
                 patchEvent.PatchAction = EPatchActionType.E_PATCH_ACTION_TYPE_ADD;
@@ -2577,8 +2577,8 @@ namespace VirtualSix
 
         /// <summary>
         /// Passes each configuration entry to the card slot named by its ExpansionSlotIndex, which
-        /// must be within cardSlots. An entry with IO type NONE ends the scan, so later entries are
-        /// ignored, and a null array does nothing.
+        /// must be within cardSlots. An entry with the invalid (unused) IO type ends the scan, so
+        /// later entries are ignored, and a null array does nothing.
         /// </summary>
         private void SetupPatchGrid(PatchConfig[] patchConfigs)
         {
@@ -2587,7 +2587,7 @@ namespace VirtualSix
             {
                 foreach (PatchConfig patchConfig in patchConfigs)
                 {
-                    if (patchConfig.LogicalIOType == EIOType.E_IO_TYPE_NONE)
+                    if (patchConfig.LogicalIOType == nsIOModuleDatabase.ELogicalIOType.E_LOGICAL_IO_TYPE_INVALID)
                     {
                         break;
                     }
