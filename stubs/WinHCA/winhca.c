@@ -18,14 +18,17 @@ typedef struct
 	int32_t destType, directOutType, patchAction, patchClassification, sourceType;
 } PatchEvent;
 
+/* EPatchActionType (libaudiopatchmatrix.cs). */
+enum { PATCH_ACTION_ADD = 0, PATCH_ACTION_REMOVE = 2, PATCH_ACTION_USER_CHANGE = 4, PATCH_ACTION_INVALID = 6 };
+
 /*
- * PatchConfig, as its callers use it: ModuleLabel (string), LogicalConnectionStartingPosition and
- * LogicalConnectionEndingPosition (ushort), LogicalIOType (EIOType), ExpansionSlotIndex and
- * ModuleIndex (ushort), in that order.
+ * PatchConfig, laid out as the program's struct: ModuleLabel (32 chars, in place),
+ * LogicalConnectionStartingPosition and LogicalConnectionEndingPosition (ushort), LogicalIOType
+ * (ELogicalIOType), ExpansionSlotIndex and ModuleIndex (ushort), in that order.
  */
 typedef struct
 {
-	const char *moduleLabel;
+	char moduleLabel[32];
 	uint16_t logicalConnectionStartingPosition, logicalConnectionEndingPosition;
 	int32_t logicalIOType;
 	uint16_t expansionSlotIndex, moduleIndex;
@@ -91,30 +94,58 @@ EXPORT BOOL32 CALL SendChannelName(uint16_t bay, uint16_t slot, const char *chan
 	return 1;
 }
 
+/* Reports patch events to the program in one block, the rest of the block marked invalid. */
+static void reportPatchEvents(const PatchEvent *events, uint16_t n)
+{
+	PatchEvent eventBlock[PATCH_EVENT_BLOCK];
+	uint16_t i;
+	for (i = 0; i < PATCH_EVENT_BLOCK; i++)
+	{
+		memset(&eventBlock[i], 0, sizeof eventBlock[i]);
+		eventBlock[i].patchAction = PATCH_ACTION_INVALID;
+	}
+	memcpy(eventBlock, events, n * sizeof *eventBlock);
+	if (callbacks.patchEventBlock != NULL)
+		callbacks.patchEventBlock(eventBlock, n);
+}
+
+/*
+ * A destination takes one source. A user change patches the source to the destination, or
+ * unpatches it where it is already patched there; add and remove do as they say. The engine
+ * reports each patch it removes or adds.
+ */
 EXPORT BOOL32 CALL SendPatchEvent(PatchEvent patchEvent)
 {
-	uint16_t i;
+	PatchEvent report[2];
+	uint16_t i, n = 0;
+	int same;
 	for (i = 0; i < patchEventCount; i++)
 		if (patchEvents[i].destType == patchEvent.destType && patchEvents[i].destChannel == patchEvent.destChannel)
 			break;
-	if (i == patchEventCount)
+	same = i < patchEventCount && patchEvents[i].sourceType == patchEvent.sourceType && patchEvents[i].sourceChannel == patchEvent.sourceChannel;
+	if (i < patchEventCount && (patchEvent.patchAction != PATCH_ACTION_REMOVE || same))
+	{
+		report[n] = patchEvents[i];
+		report[n++].patchAction = PATCH_ACTION_REMOVE;
+		patchEvents[i] = patchEvents[--patchEventCount];
+	}
+	if (patchEvent.patchAction == PATCH_ACTION_ADD || (patchEvent.patchAction == PATCH_ACTION_USER_CHANGE && !same))
 	{
 		PatchEvent *grown = realloc(patchEvents, (patchEventCount + 1) * sizeof *grown);
 		if (grown == NULL)
 			return 0;
 		patchEvents = grown;
-		patchEventCount++;
+		patchEvent.patchAction = PATCH_ACTION_ADD;
+		patchEvents[patchEventCount++] = patchEvent;
+		report[n++] = patchEvent;
 	}
-	patchEvents[i] = patchEvent;
+	reportPatchEvents(report, n);
 	return 1;
 }
 
 EXPORT BOOL32 CALL SendPatchConfig(PatchConfig patchConfig)
 {
 	uint16_t i;
-	char *label = strdup(patchConfig.moduleLabel != NULL ? patchConfig.moduleLabel : "");
-	if (label == NULL)
-		return 0;
 	for (i = 0; i < patchConfigCount; i++)
 		if (patchConfigs[i].expansionSlotIndex == patchConfig.expansionSlotIndex && patchConfigs[i].moduleIndex == patchConfig.moduleIndex)
 			break;
@@ -122,31 +153,23 @@ EXPORT BOOL32 CALL SendPatchConfig(PatchConfig patchConfig)
 	{
 		PatchConfig *grown = realloc(patchConfigs, (patchConfigCount + 1) * sizeof *grown);
 		if (grown == NULL)
-		{
-			free(label);
 			return 0;
-		}
 		patchConfigs = grown;
-		patchConfigs[patchConfigCount++].moduleLabel = NULL;
+		patchConfigCount++;
 	}
-	free((char *)patchConfigs[i].moduleLabel);
 	patchConfigs[i] = patchConfig;
-	patchConfigs[i].moduleLabel = label;
 	return 1;
 }
 
 EXPORT void CALL RequestPatchingRefresh(void)
 {
-	PatchEvent eventBlock[PATCH_EVENT_BLOCK];
 	PatchConfig configBlock[PATCH_CONFIG_BLOCK];
 	uint16_t from, n;
 
-	for (from = 0; callbacks.patchEventBlock != NULL && from < patchEventCount; from += n)
+	for (from = 0; from < patchEventCount; from += n)
 	{
 		n = patchEventCount - from < PATCH_EVENT_BLOCK ? patchEventCount - from : PATCH_EVENT_BLOCK;
-		memset(eventBlock, 0, sizeof eventBlock);
-		memcpy(eventBlock, patchEvents + from, n * sizeof *eventBlock);
-		callbacks.patchEventBlock(eventBlock, n);
+		reportPatchEvents(patchEvents + from, n);
 	}
 	for (from = 0; callbacks.patchConfigBlock != NULL && from < patchConfigCount; from += n)
 	{
