@@ -2,7 +2,8 @@
  * Stand-in for the console engine of the compact models, ZenleLixMixerDLL.dll: the entry points of
  * its own (StratCommsZenleLix.cs NativeMethods) beside those it shares with WinHCA.dll
  * (../WinHCA/console.c). It keeps the callbacks it is given and the values the program sends, and
- * Export writes those values to a plain-text file, one "object<TAB>value" a line.
+ * Export writes those values to a plain-text file (the program names none: then its own,
+ * ZenleLixMixerShow.txt in the working folder), one "object<TAB>value" a line.
  */
 #include <string.h>
 #include "../WinHCA/engine.h"
@@ -12,7 +13,6 @@ enum
 {
 	DB_ERR_SUCCESS = 0,
 	DB_NULL_POINTER_ERROR = 1,
-	DB_ZERO_LENGTH_STRING = 3,
 	DB_FILE_CREATE_ERROR = 10,
 	DB_FILE_CLOSE_ERROR = 13,
 	DB_FILE_WRITE_ERROR = 16
@@ -118,7 +118,7 @@ EXPORT int32_t CALL Export(const char *fileName)
 	if (fileName == NULL)
 		return DB_NULL_POINTER_ERROR;
 	if (fileName[0] == 0)
-		return DB_ZERO_LENGTH_STRING;
+		fileName = "ZenleLixMixerShow.txt";
 	if ((f = fopen(fileName, "w")) == NULL)
 		return DB_FILE_CREATE_ERROR;
 	rc = write_kept(f) != 0 ? DB_FILE_WRITE_ERROR : DB_ERR_SUCCESS;
