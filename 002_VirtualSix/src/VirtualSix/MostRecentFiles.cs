@@ -2,7 +2,6 @@ using System;
 using System.Collections.ObjectModel;
 using System.Windows.Controls;
 using VirtualSix.Properties;
-using Microsoft.WindowsAPICodePack.Shell;
 using VCommon;
 namespace VirtualSix
 {
