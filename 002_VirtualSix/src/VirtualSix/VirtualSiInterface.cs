@@ -984,7 +984,7 @@ namespace VirtualSix
             }
             catch (Exception ex)
             {
-                VCommon.App.ReportError(null, ex);
+                App.ReportError(null, ex);
                 throw;
             }
             return false;
@@ -1000,7 +1000,7 @@ namespace VirtualSix
             }
             catch (Exception ex)
             {
-                VCommon.App.ReportError(null, ex);
+                App.ReportError(null, ex);
                 throw;
             }
             return false;
@@ -1022,7 +1022,7 @@ namespace VirtualSix
             }
             catch (Exception ex)
             {
-                VCommon.App.ReportError(null, ex);
+                App.ReportError(null, ex);
                 throw;
             }
             return false;
@@ -1038,7 +1038,7 @@ namespace VirtualSix
             }
             catch (Exception ex)
             {
-                VCommon.App.ReportError(null, ex);
+                App.ReportError(null, ex);
                 throw;
             }
             return false;
@@ -1054,7 +1054,7 @@ namespace VirtualSix
             }
             catch (Exception ex)
             {
-                VCommon.App.ReportError(null, ex);
+                App.ReportError(null, ex);
                 throw;
             }
             return false;
@@ -1075,7 +1075,7 @@ namespace VirtualSix
             }
             catch (Exception ex)
             {
-                VCommon.App.ReportError(null, ex);
+                App.ReportError(null, ex);
                 throw;
             }
             return false;
