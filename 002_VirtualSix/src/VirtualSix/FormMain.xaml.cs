@@ -269,7 +269,7 @@ namespace VirtualSix
 
         #region Private Properties
 
-        private string StatusLabelText
+        public string StatusLabelText
         {
             get { return statusLabelText; }
             set
@@ -661,7 +661,7 @@ namespace VirtualSix
                     }
                     if (result == MessageBoxResult.Yes)
                     {
-                        if (VirtualSiInterface.IStratComms.ExportShow() != ExportShowErrors.eExportShowSuccess)
+                        if (VirtualSiInterface.IStratComms.ExportShow() != VCommon.HAL.DBErrcode.DB_ERR_SUCCESS)
                         {
                             e.Cancel = true;
                             return;

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Controls;
-using Divelements.SandDock;
 namespace VirtualSix {
 	public class VirtualConsole {
 		#region Constructor
