@@ -246,6 +246,15 @@ namespace MHxD
         TRI_SW_COLOUR_PURPLE = 6,
         TRI_SW_COLOUR_WHITE = 7,
         TRI_SW_COLOUR_LT_CYAN = 8,
+        LED_RED = TRI_SW_COLOUR_RED,
+        LED_GREEN = TRI_SW_COLOUR_GREEN,
+        LED_BLUE = TRI_SW_COLOUR_BLUE,
+        LED_YELLOW = TRI_SW_COLOUR_YELLOW,
+        LED_ORANGE = TRI_SW_COLOUR_ORANGE,
+        LED_PURPLE = TRI_SW_COLOUR_PURPLE,
+        LED_WHITE = TRI_SW_COLOUR_WHITE,
+        LED_CYAN = TRI_SW_COLOUR_LT_CYAN,
+        LED_ON = 9,
     }
 
     /// <summary>

@@ -480,7 +480,8 @@ namespace VirtualSix
         E_SWITCH_AUTOSTORE,
         E_SWITCH_AUTOPREVIEW,
         E_SWITCH_AUTORECALL,
-        E_SWITCH_AUTONEXT
+        E_SWITCH_AUTONEXT,
+        E_SWITCH_ZERO_OVR
     }
 
     public enum EStageBoxType

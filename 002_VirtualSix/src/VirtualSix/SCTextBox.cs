@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using VCommon;
-using Divelements.SandDock;
 namespace VirtualSix {
 	public class SCTextBox : TextBox {
 		string[] textarray = new string[(int)(eDispString.DISPLAY_STRING_NUM)];

@@ -123,7 +123,8 @@ namespace VirtualSix
         // Control Units
         E_ENCODER_CU01, E_ENCODER_CU02, E_ENCODER_CU03, E_ENCODER_CU04,
         E_ENCODER_CU05, E_ENCODER_CU06, E_ENCODER_CU07, E_ENCODER_CU08,
-        E_ENCODER_CU09, E_ENCODER_CU10, E_ENCODER_CU11, E_ENCODER_CU12
+        E_ENCODER_CU09, E_ENCODER_CU10, E_ENCODER_CU11, E_ENCODER_CU12,
+        E_ENCODER_FCUT
 	}
 
 	/// <summary>
@@ -265,7 +266,8 @@ namespace VirtualSix
 		ReadOnly,
 		ChannelName,
 		Value,
-		Name // Node name, i.e. tree view node name
+		Name, // Node name, i.e. tree view node name
+		OutputDisplayName = ChannelName
 	}
 
 	#endregion

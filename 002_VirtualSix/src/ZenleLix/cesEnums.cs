@@ -51,7 +51,9 @@ public enum eDispString
     STR9,
     STR10,
     STR11,
-    STR12
+    STR12,
+    DISPLAY_STRING_MAINLOWER = STR12,
+    DISPLAY_STRING_NUM
 }
 public enum eGainReduction
 {
