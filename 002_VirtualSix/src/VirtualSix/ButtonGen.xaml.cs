@@ -8,7 +8,6 @@
  * first, because bytes that arrive before the colour table exists change nothing.
  */
 namespace VirtualSix {
-  using Divelements.SandDock;
   using System;
   using System.ComponentModel;
   using System.Diagnostics;

@@ -6,6 +6,7 @@ using System.Windows.Media;
 using System.ComponentModel;
 using System.Windows.Threading;
 using VCommon;
+using VCommon.HAL;
 namespace VirtualSix
 {
 	/// <summary>

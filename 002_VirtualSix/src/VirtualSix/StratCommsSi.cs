@@ -2061,7 +2061,7 @@ namespace VirtualSix
 			{
 				int objectId = index & ObjectIdMask;
 				string name = VirtualSiInterface.IStratComms.OLedTags[objectId];
-				StratComms.DelBlockIndex messageReceived;
+				DelBlockIndex messageReceived;
 				if (StratComms.BlockEvents.TryGetValue(name, out messageReceived))
 				{
 					messageReceived(data, index);

@@ -4,7 +4,6 @@ using System.Windows.Input;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.ComponentModel;
-using VirtualSiInterface;
 using VCommon;
 #region SiRotaryEncoder
 namespace VirtualSix {
@@ -42,6 +41,10 @@ namespace VirtualSix {
 		System.Windows.Point mouseStart;
 		int movedX;
 		System.Windows.Point startPoint;
+
+		IStratComms IStratComms {
+			get { return VirtualSiInterface.IStratComms; }
+		}
 		#endregion
 
 		#region ctr

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Security.Cryptography;
 using System.Threading;
 using VCommon;
-using VirtualSiInterface;
 using MHxD;
 
 namespace VirtualSix
@@ -22,6 +21,11 @@ namespace VirtualSix
 
         private const int Mutes = 4;
         private const int Taps = 4;
+
+        private IStratComms IStratComms
+        {
+            get { return VirtualSiInterface.IStratComms; }
+        }
 
         public ZenleLixViewModel()
         {
