@@ -180,6 +180,10 @@ namespace VirtualSix
         public void LedColourSetter(object sender, ByteExEventArgs e)
         {
             LEDColour[e.index] = ((MHxD.eLedColours)e.data);
+            if (e.index >= (int)ESiSwitch.E_SWITCH_FADERGLOW_L01 && e.index <= (int)ESiSwitch.E_SWITCH_FADERGLOW_R16)
+            {
+                faderGlowColour[e.index - (int)ESiSwitch.E_SWITCH_FADERGLOW_L01] = (MHxD.eLedColours)e.data;
+            }
         }
 
         public void MenuSwButtonColourSetter(object sender, ByteEventArgs e)

@@ -27,6 +27,12 @@ namespace VirtualSix
             Tap2Button.Tag = VirtualSiInterface.IStratComms.SwitchTags[SwitchIndex.SW_INDX_TAP2];
             Tap3Button.Tag = VirtualSiInterface.IStratComms.SwitchTags[SwitchIndex.SW_INDX_TAP3];
             Tap4Button.Tag = VirtualSiInterface.IStratComms.SwitchTags[SwitchIndex.SW_INDX_TAP4];
+            // The Lex adjusters turn the four Lex encoders (EncoderTags 55 to 58); untagged, they
+            // would all turn the touchscreen's encoder.
+            adjusterLex1.Tag = VirtualSiInterface.IStratComms.EncoderTags[55];
+            adjusterLex2.Tag = VirtualSiInterface.IStratComms.EncoderTags[56];
+            adjusterLex3.Tag = VirtualSiInterface.IStratComms.EncoderTags[57];
+            adjusterLex4.Tag = VirtualSiInterface.IStratComms.EncoderTags[58];
 
 
             VirtualSiInterface.EventLCDWindowRequested += new EventHandler<LCDWindowRequestedMessageEventArgs>(EventLCDWindowRequested);

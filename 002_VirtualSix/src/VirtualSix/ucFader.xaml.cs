@@ -113,7 +113,7 @@ namespace VirtualSix
                 if (s.Tag != null)
                 {
                     XSiViewModel _viewModel = VirtualSiInterface.IStratComms.ViewModel;
-                    _viewModel.FaderValue[slot] = (int)(s.Value);
+                    _viewModel.FaderValue[VirtualSiInterface.IStratComms.GetFaderTagId(s.Tag.ToString())] = (int)(s.Value);
                     VirtualSiInterface.IStratComms.SendFaderValueHCA(this, new VCommon.FaderMessageEventArgs(s.Tag.ToString(), (int)(s.Value)));
                 }
             }
@@ -126,7 +126,7 @@ namespace VirtualSix
                 if (s.Tag != null)
                 {
                     XSiViewModel _viewModel = VirtualSiInterface.IStratComms.ViewModel;
-                    _viewModel.FaderValue[slot] = (int)(s.Value);
+                    _viewModel.FaderValue[VirtualSiInterface.IStratComms.GetFaderTagId(s.Tag.ToString())] = (int)(s.Value);
                     VirtualSiInterface.IStratComms.SendFaderValueHCA(this, new VCommon.FaderMessageEventArgs(s.Tag.ToString(), (int)(s.Value)));
                 }
             }
@@ -180,7 +180,7 @@ namespace VirtualSix
                 if (slider1.Tag != null)
                 {
                     XSiViewModel _viewModel = VirtualSiInterface.IStratComms.ViewModel;
-                    _viewModel.FaderValue[slot] = (int)(slider1.Value);
+                    _viewModel.FaderValue[VirtualSiInterface.IStratComms.GetFaderTagId(slider1.Tag.ToString())] = (int)(slider1.Value);
                     VirtualSiInterface.IStratComms.SendFaderValueHCA(this, new VCommon.FaderMessageEventArgs(slider1.Tag.ToString(), (int)(slider1.Value)));
                 }
             }

@@ -12,6 +12,8 @@ namespace VirtualSix {
         public ucUpperEncoders() {
             this.InitializeComponent();
             this.oLed.ShowCompMeter = false;
+            this.EventSendEncoderMessage += new System.EventHandler<VCommon.EncoderMessageEventArgs>(VirtualSiInterface.IStratComms.SendEncoderValueHCA);
+            this.EventSwitchMessage += new System.EventHandler<VCommon.SwitchMessageEventArgs>(VirtualSiInterface.SwitchMessage);
         }
         
         public event System.EventHandler<VCommon.EncoderMessageEventArgs> EventSendEncoderMessage;
