@@ -15,7 +15,9 @@ namespace VirtualSix
 	/// user opens) into a tree of test cases, runs them through TestHarness and shows each case's result
 	/// and the trace. A script holds one statement a line; blank lines separate its test cases, and a
 	/// test case is named after its first line. Statements between If and Else or EndIf are kept only
-	/// where the If's console matches, those after Else only where it does not.
+	/// where the If's console matches, those after Else only where it does not. Capture copies what the
+	/// console shows now; Write tests then writes to the trace a statement for each value that has
+	/// changed since.
 	/// </summary>
 	public partial class TestHarnessWindow : UserControl
 	{
@@ -83,6 +85,46 @@ namespace VirtualSix
 			foreach (Match word in Regex.Matches(line, "\"[^\"]*\"|\\S+"))
 				words.Add(word.Value.Trim('"'));
 			return words;
+		}
+
+		private void ButtonCapture_Click(object sender, RoutedEventArgs e)
+		{
+			XSiViewModel viewModel = ConsoleViewModel();
+			if (viewModel == null)
+				return;
+			viewModel.SaveLeds();
+			viewModel.SaveFaders();
+			viewModel.SaveFaderGlows();
+			viewModel.SaveEncoderLights();
+			viewModel.SaveEncoderSegments();
+			viewModel.SaveOLeds();
+			DisplayTrace("Captured the console");
+		}
+
+		private void ButtonWriteTests_Click(object sender, RoutedEventArgs e)
+		{
+			XSiViewModel viewModel = ConsoleViewModel();
+			if (viewModel == null)
+				return;
+			List<string> tests = viewModel.BuildTestsForChangedLeds();
+			tests.AddRange(viewModel.BuildTestsForChangedFaders());
+			tests.AddRange(viewModel.BuildTestsForChangedFaderGlows());
+			tests.AddRange(viewModel.BuildTestsForChangedEncoderLights());
+			tests.AddRange(viewModel.BuildTestsForChangedEncoderSegments());
+			tests.AddRange(viewModel.BuildTestsForChangedOLeds());
+			foreach (string test in tests)
+				DisplayTrace(test);
+		}
+
+		/// <summary>
+		/// The view model of the console that is open, or null with a line in the trace.
+		/// </summary>
+		private XSiViewModel ConsoleViewModel()
+		{
+			if (VirtualSiInterface.IStratComms != null)
+				return VirtualSiInterface.IStratComms.ViewModel;
+			DisplayTrace("No console is open");
+			return null;
 		}
 
 		private void ButtonOpen_Click(object sender, RoutedEventArgs e)
