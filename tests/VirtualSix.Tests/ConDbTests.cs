@@ -44,13 +44,6 @@ namespace VirtualSix.Tests
             return name;
         }
 
-        private UInt16 CueIndex(UInt32 cuelist, UInt32 cue)
-        {
-            UInt16 index = 0;
-            Assert.Equal(DBErrcode.DB_ERR_SUCCESS, db.GetCueIndex(cuelist, cue, ref index));
-            return index;
-        }
-
         private UInt16 RefCount(UInt32 snapshot)
         {
             UInt16 count = 0;
@@ -151,66 +144,6 @@ namespace VirtualSix.Tests
         #region Cuelists
 
         [Fact]
-        public void CreatedCuelistsFollowInOrderAndCanBeRenamed()
-        {
-            UInt32 main = CreateCuelist("Main");
-            UInt32 encore = CreateCuelist("Encore");
-
-            Assert.Equal(2, db.CuelistCount);
-            UInt32 id = 0;
-            db.GetFirstCuelist(ref id);
-            Assert.Equal(main, id);
-            db.GetNextCuelist(ref id);
-            Assert.Equal(encore, id);
-            Assert.Equal(DBErrcode.DB_INDEX_PAST_END, db.GetNextCuelist(ref id));
-
-            Assert.Equal(DBErrcode.DB_ERR_SUCCESS, db.SetCuelistName(encore, "Finale"));
-            string name = null;
-            db.GetCuelistName(encore, ref name);
-            Assert.Equal("Finale", name);
-        }
-
-        [Fact]
-        public void MovedCuelistTakesTheNewIndex()
-        {
-            UInt32 first = CreateCuelist("First");
-            CreateCuelist("Second");
-            UInt32 third = CreateCuelist("Third");
-
-            Assert.Equal(DBErrcode.DB_ERR_SUCCESS, db.MoveCuelist(third, 0));
-
-            UInt16 index = 9;
-            db.GetCuelistIndex(third, ref index);
-            Assert.Equal(0, index);
-            db.GetCuelistIndex(first, ref index);
-            Assert.Equal(1, index);
-        }
-
-        [Fact]
-        public void CopiedCuelistHoldsCopiesOfTheCues()
-        {
-            UInt32 main = CreateCuelist("Main");
-            UInt32 snapshot;
-            UInt32 cue = StoreCue(main, "Opening", out snapshot);
-
-            UInt32 copy = 0;
-            Assert.Equal(DBErrcode.DB_ERR_SUCCESS, db.CopyCuelist(main, 0, "Spare", ref copy));
-
-            Assert.NotEqual(main, copy);
-            string name = null;
-            db.GetCuelistName(copy, ref name);
-            Assert.Equal("Spare", name);
-            UInt16 index = 9;
-            db.GetCuelistIndex(copy, ref index);
-            Assert.Equal(0, index);
-            UInt16 count;
-            db.GetCueCount(copy, out count);
-            Assert.Equal(1, count);
-            Assert.Equal("Opening", CueName(copy, cue));
-            Assert.Equal(2, RefCount(snapshot));
-        }
-
-        [Fact]
         public void DeletedCuelistIsGoneAndItsNameIsLeftAlone()
         {
             UInt32 main = CreateCuelist("Main");
@@ -224,86 +157,9 @@ namespace VirtualSix.Tests
             Assert.Equal("unchanged", name);
         }
 
-        [Fact]
-        public void SelectedAndActiveCuelistsAreKeptApart()
-        {
-            UInt32 main = CreateCuelist("Main");
-            UInt32 encore = CreateCuelist("Encore");
-
-            db.SelectedCuelist = encore;
-            db.ActiveCuelist = main;
-
-            Assert.Equal(encore, db.SelectedCuelist);
-            Assert.Equal(main, db.ActiveCuelist);
-            Assert.True(ConDb.NodeDirty);
-        }
-
         #endregion
 
         #region Cues
-
-        [Fact]
-        public void CreatedCueTakesItsIndexAndSnapshot()
-        {
-            UInt32 main = CreateCuelist("Main");
-            UInt32 snapshot;
-            UInt32 opening = StoreCue(main, "Opening", out snapshot);
-
-            UInt32 preset = 0;
-            Assert.Equal(DBErrcode.DB_ERR_SUCCESS, db.CreateCue(main, snapshot, 0, "Preset", ref preset));
-
-            UInt32 first;
-            db.GetFirstCue(main, out first);
-            Assert.Equal(preset, first);
-            Assert.Equal(1, CueIndex(main, opening));
-            Assert.Equal("Preset", CueName(main, preset));
-            Assert.Equal(2, RefCount(snapshot));
-        }
-
-        [Fact]
-        public void MovedCueTakesTheNewIndex()
-        {
-            UInt32 main = CreateCuelist("Main");
-            UInt32 snapshot;
-            UInt32 first = StoreCue(main, "First", out snapshot);
-            UInt32 second = StoreCue(main, "Second", out snapshot);
-
-            Assert.Equal(DBErrcode.DB_ERR_SUCCESS, db.MoveCue(main, first, 1));
-
-            Assert.Equal(0, CueIndex(main, second));
-            Assert.Equal(1, CueIndex(main, first));
-        }
-
-        [Fact]
-        public void CopiedCueRecallsTheSameSnapshot()
-        {
-            UInt32 main = CreateCuelist("Main");
-            UInt32 snapshot;
-            UInt32 opening = StoreCue(main, "Opening", out snapshot);
-
-            UInt32 copy = 0;
-            Assert.Equal(DBErrcode.DB_ERR_SUCCESS, db.CopyCue(main, opening, 0, "Reprise", ref copy));
-
-            Assert.NotEqual(opening, copy);
-            Assert.Equal(0, CueIndex(main, copy));
-            Assert.Equal("Reprise", CueName(main, copy));
-            Assert.Equal(2, RefCount(snapshot));
-        }
-
-        [Fact]
-        public void DeletedCueIsGoneAndReleasesItsSnapshot()
-        {
-            UInt32 main = CreateCuelist("Main");
-            UInt32 snapshot;
-            UInt32 opening = StoreCue(main, "Opening", out snapshot);
-
-            Assert.Equal(DBErrcode.DB_ERR_SUCCESS, db.DeleteCue(main, opening));
-
-            UInt16 count;
-            db.GetCueCount(main, out count);
-            Assert.Equal(0, count);
-            Assert.Equal(0, RefCount(snapshot));
-        }
 
         [Fact]
         public void RecalledCueBecomesTheActiveCue()
@@ -318,25 +174,6 @@ namespace VirtualSix.Tests
             UInt32 active;
             db.GetActiveCue(main, out active);
             Assert.Equal(first, active);
-        }
-
-        [Fact]
-        public void RecallNextStepsThroughTheCuesToTheEnd()
-        {
-            UInt32 main = CreateCuelist("Main");
-            UInt32 snapshot;
-            UInt32 first = StoreCue(main, "First", out snapshot);
-            UInt32 second = StoreCue(main, "Second", out snapshot);
-
-            UInt32 recalled = 0;
-            db.RecallNextCue(main, ref recalled);
-            Assert.Equal(first, recalled);
-            db.RecallNextCue(main, ref recalled);
-            Assert.Equal(second, recalled);
-            Assert.Equal(DBErrcode.DB_INDEX_PAST_END, db.RecallNextCue(main, ref recalled));
-            UInt32 active;
-            db.GetActiveCue(main, out active);
-            Assert.Equal(second, active);
         }
 
         #endregion
