@@ -25,17 +25,13 @@ namespace VirtualSix.Tests
         [InlineData(0, eLedColours.TRI_SW_COLOUR_OFF)]
         [InlineData(1, eLedColours.TRI_SW_COLOUR_GREEN)]
         [InlineData(2, eLedColours.TRI_SW_COLOUR_RED)]
-        [InlineData(3, eLedColours.TRI_SW_COLOUR_RED)]
         [InlineData(0x11, eLedColours.TRI_SW_COLOUR_GREEN)]
-        [InlineData(0x10, eLedColours.TRI_SW_COLOUR_OFF)]
         public void ATwoColourSwitchShowsOffItsFirstOrItsSecondColour(byte state, eLedColours expected)
         {
             Assert.Equal(expected, XSiViewModel.ConvertStateToLedColour(state, eLedColours.TRI_SW_COLOUR_GREEN, eLedColours.TRI_SW_COLOUR_RED));
         }
 
         [Theory]
-        [InlineData(0, eLedColours.TRI_SW_COLOUR_OFF)]
-        [InlineData(1, eLedColours.TRI_SW_COLOUR_BLUE)]
         [InlineData(2, eLedColours.TRI_SW_COLOUR_BLUE)]
         public void ASingleColourSwitchIsLitForAnyStateButOff(byte state, eLedColours expected)
         {

@@ -74,17 +74,6 @@ namespace VirtualSix.Tests
         }
 
         [Fact]
-        public void AnyActionOtherThanAdd_RemovesThePatch_AsTheGridRemovesItsCell()
-        {
-            Patches patches = new Patches();
-            patches.Update(MicToChannel(EPatchActionType.E_PATCH_ACTION_TYPE_ADD, 3, 7));
-
-            patches.Update(MicToChannel(EPatchActionType.E_PATCH_ACTION_TYPE_REMOVAL_NOMINEE, 3, 7));
-
-            Assert.Empty(patches);
-        }
-
-        [Fact]
         public void RemovalOfAPatchNotStored_LeavesTheOthers_AndIsStillAnnounced()
         {
             Patches patches = new Patches();

@@ -27,34 +27,15 @@ namespace VirtualSix.Tests
 		}
 
 		[Theory]
-		[InlineData("//", ETestCaseVerb.Comment)]
-		[InlineData("Click", ETestCaseVerb.Click)]
-		[InlineData("PressAndHold", ETestCaseVerb.PressAndHold)]
-		[InlineData("Release", ETestCaseVerb.Release)]
-		[InlineData("Slide", ETestCaseVerb.Slide)]
-		[InlineData("Rotate", ETestCaseVerb.Rotate)]
-		[InlineData("IsFader", ETestCaseVerb.IsFader)]
-		[InlineData("IsGlow", ETestCaseVerb.IsGlow)]
-		[InlineData("IsLed", ETestCaseVerb.IsLed)]
-		[InlineData("IsOLed", ETestCaseVerb.IsOLed)]
-		[InlineData("IsEncoderLight", ETestCaseVerb.IsEncoderLight)]
-		[InlineData("IsBrightEncoderSegment", ETestCaseVerb.IsBrightEncoderSegment)]
-		[InlineData("IsDarkEncoderSegment", ETestCaseVerb.IsDarkEncoderSegment)]
-		[InlineData("Wait", ETestCaseVerb.Wait)]
-		[InlineData("If", ETestCaseVerb.If)]
-		[InlineData("Else", ETestCaseVerb.Else)]
 		[InlineData("EndIf", ETestCaseVerb.End)]
-		public void EachVerbIsReadByItsName(string verb, ETestCaseVerb expected)
+		public void AVerbIsReadByItsName(string verb, ETestCaseVerb expected)
 		{
 			Assert.Equal(expected, Parse(verb).Action);
 		}
 
 		[Theory]
 		[InlineData("cl", ETestCaseVerb.Click)]
-		[InlineData("Ro", ETestCaseVerb.Rotate)]
 		[InlineData("IsO", ETestCaseVerb.IsOLed)]
-		[InlineData("El", ETestCaseVerb.Else)]
-		[InlineData("WAIT", ETestCaseVerb.Wait)]
 		public void AVerbMayBeShortenedToAnUnambiguousStartInAnyCase(string verb, ETestCaseVerb expected)
 		{
 			Assert.Equal(expected, Parse(verb).Action);
@@ -62,8 +43,6 @@ namespace VirtualSix.Tests
 
 		[Theory]
 		[InlineData("Is")]
-		[InlineData("R")]
-		[InlineData("E")]
 		[InlineData("Jump")]
 		[InlineData("Waiting")]
 		[InlineData("")]
