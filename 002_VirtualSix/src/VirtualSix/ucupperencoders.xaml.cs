@@ -12,8 +12,6 @@ namespace VirtualSix {
         public ucUpperEncoders() {
             this.InitializeComponent();
             this.oLed.ShowCompMeter = false;
-            this.EventSendEncoderMessage += new System.EventHandler<VCommon.EncoderMessageEventArgs>(VirtualSiInterface.IStratComms.SendEncoderValueHCA);
-            this.EventSwitchMessage += new System.EventHandler<VCommon.SwitchMessageEventArgs>(VirtualSiInterface.SwitchMessage);
         }
         
         public event System.EventHandler<VCommon.EncoderMessageEventArgs> EventSendEncoderMessage;
@@ -56,7 +54,7 @@ namespace VirtualSix {
                 this.m_CurrentPoint = new System.Windows.Point(e.GetPosition(this).X, e.GetPosition(this).Y);
                 int aSteps = ((int)((this.m_startPoint.Y - this.m_CurrentPoint.Y)));
                 if ((aSteps != 0)) {
-                    this.EventSendEncoderMessage(((System.Windows.FrameworkElement)(sender)), new VCommon.EncoderMessageEventArgs(((string)(this.encoder.Tag)), aSteps));
+                    this.EventSendEncoderMessage?.Invoke(((System.Windows.FrameworkElement)(sender)), new VCommon.EncoderMessageEventArgs(((string)(this.encoder.Tag)), aSteps));
                     this.m_startPoint.Y = this.m_CurrentPoint.Y;
                 }
             }
