@@ -83,7 +83,7 @@ namespace VirtualSix
             {
                 button.Configure(colours.Length, colours);
             }
-            button.Tag = tag;
+            ((FrameworkElement)button).Tag = tag;   // attached once, when the button is loaded
             panel.Children.Add(button);
             return button;
         }
