@@ -447,7 +447,7 @@ namespace VirtualSix
                 string text = OLedSubObjsText[oLedId, line];
                 if (text != CapturedOLedSubObjsText[oLedId, line])
                 {
-                    tests.Add("IsOLed " + oLed + " Line" + (line + 1) + " " + text);
+                    tests.Add("IsOLed " + oLed + " Line" + (line + 1) + " \"" + text + "\"");
                 }
             }
             OLedSubObjsBitfield values, captured;
