@@ -1105,7 +1105,7 @@ namespace VirtualSix
 
         private DockableWindow SandDockCreateTestHarnessPanel()
         {
-            VirtualSiInterface.TestHarnessWindow = testHarnessWindow = new TestHarnessWindow();
+            VirtualSiInterface.TestHarnessWindow = testHarnessWindow = TestHarnessWindow.Instance();
             testHarnessWindow.Background = (SolidColorBrush)System.Windows.Application.Current.TryFindResource("col_TALVITRA_GRAY");
             var viewBox = new Viewbox();
             viewBox.Child = testHarnessWindow;
@@ -1249,8 +1249,10 @@ namespace VirtualSix
 
         private void ShowTestHarness(object target, ExecutedRoutedEventArgs args)
         {
-            dockableTestHarness = SandDockCreateTestHarnessPanel();
-            SandDockShowDockableWindow(dockableTestHarness);
+            if (dockableTestHarness == null)
+                dockableTestHarness = SandDockCreateTestHarnessPanel();
+            if (dockableTestHarness.Parent == null)   // not open already
+                SandDockShowDockableWindow(dockableTestHarness);
         }
 
         private void Start_Tick(object sender, EventArgs e)
