@@ -1,9 +1,13 @@
 /*
  * Stand-in for the console engine (WinHCA.dll and ZenleLixMixerDLL.dll): the entry points that
  * both export alike. The console instance calls succeed and keep the instance; setting it up and
- * resuming it report the start-up checkpoints (eCheckpoint.cs) through the status callback; the
- * Send* and SetValue* calls are accepted and their value kept as the current value of the object
- * they name. Nothing runs behind them: no strategy, no surface, no audio.
+ * resuming it report the start-up checkpoints (eCheckpoint.cs) through the status callback, and
+ * before the last one the surface the engine holds: every switch LED off, every fader at rest,
+ * every encoder's ring and lights. The Send* and SetValue* calls keep their value as the current
+ * value of the object they name and report it back as the program's callbacks read it: a switch
+ * press toggles its LED (the cue keys also act on the show), a fader value comes back as its
+ * position, an encoder turn moves its ring, a value set on a physical device comes back under
+ * the state variable the I/O module page reads. Nothing runs behind them: no strategy, no audio.
  */
 #include <stdarg.h>
 #include <stdlib.h>
@@ -19,6 +23,7 @@ enum
 	eCHK_COMPLETED_STARTUP = 17
 };
 
+Callbacks callbacks;
 CallbackFnStatus statusCallback;
 uint64_t consoleInstance;
 int32_t consoleType;
@@ -87,6 +92,161 @@ int write_kept(FILE *f)
 	return ferror(f) ? -1 : 0;
 }
 
+/* The program's tables */
+
+const char *SwitchTags[TAG_COUNT], *FaderTags[TAG_COUNT], *EncoderTags[TAG_COUNT],
+	*OLedTags[TAG_COUNT], *LedTags[TAG_COUNT], *EncoderSwitchTags[TAG_COUNT];
+
+void add_tag(const char **tags, int32_t index, const char *name)
+{
+	if (index >= 0 && index < TAG_COUNT)
+		tags[index] = name;
+}
+
+int32_t tag_index(const char *const *tags, const char *name)
+{
+	int32_t i;
+	for (i = 0; name != NULL && i < TAG_COUNT; i++)
+		if (tags[i] != NULL && strcmp(tags[i], name) == 0)
+			return i;
+	return -1;
+}
+
+/* The surface: what it shows is what the program has sent */
+
+/* A switch's LED (by its index in engine.ledTags), an encoder's ring position (by EncoderTags). */
+static uint8_t lit[TAG_COUNT];
+static int ring[TAG_COUNT];
+
+static void report_led(const char *name)
+{
+	int32_t led = tag_index(engine.ledTags, name);
+	if (led >= 0 && callbacks.byte != NULL)
+		callbacks.byte(lit[led] ? engine.ledLit : 0, led);
+}
+
+static void report_fader(int32_t fader, int32_t position)
+{
+	if (callbacks.word != NULL)
+		callbacks.word((int16_t)position, fader);
+}
+
+/* The ring shows its position as one lit light, from the first (0) to the last. */
+static void report_ring(int32_t encoder)
+{
+	int32_t light = tag_index(engine.ringTags, EncoderTags[encoder]);
+	if (light >= 0 && callbacks.encoderSegmentLeds != NULL)
+		callbacks.encoderSegmentLeds(1 << ring[encoder], light);
+}
+
+/* Every switch LED off, every fader at rest (0), every encoder's ring at its first light and its
+   four lights (XSiViewModel.ButtonType: 0 dB, centre, Pre, On) off. */
+static void report_surface(void)
+{
+	int32_t i, light;
+	for (i = 0; i < TAG_COUNT; i++)
+	{
+		if (SwitchTags[i] != NULL)
+			report_led(SwitchTags[i]);
+		if (FaderTags[i] != NULL)
+			report_fader(i, 0);
+		if (EncoderTags[i] != NULL)
+		{
+			report_ring(i);
+			for (light = 0; light < 4 && callbacks.encoderLed != NULL; light++)
+				callbacks.encoderLed((uint8_t)light, 0, i);
+		}
+	}
+	if (engine.reportOwnState != NULL)
+		engine.reportOwnState();
+}
+
+static void press(const char *name)
+{
+	int32_t led = tag_index(engine.ledTags, name);
+	int key;
+	if (led >= 0)
+	{
+		lit[led] = !lit[led];
+		report_led(name);
+	}
+	for (key = CUE_STORE; key <= CUE_NEXT; key++)
+		if (strcmp(name, engine.cueKeys[key]) == 0)
+			CueKey(key);
+}
+
+/*
+ * Physical devices: the I/O module page sets values on the devices PhysDev01 to PhysDev04 of its
+ * editing surface (VirtualModuleDatabaseStateVariables) and reads them back under the physical
+ * device class by the device's index and VirtualPhysDevStateVariables. Registering the page's
+ * mirror reports every value held again; the stage box ones only for the device selected.
+ */
+enum
+{
+	SV_SET_CURRENT_DEV_FROM_ENUM = 4,
+	SV_SET_STAGERACK_DEV_CONNECTED = 9,
+	SV_SET_STAGERACK_DEV_CARD = 12,
+	SV_DBASEMIR_SERV_REGISTER = 13,
+	SV_STAGERACK_DEV_SHORT_NAME = 32
+};
+
+/* The state variable the page reads for each that it sets; its ranges (13 to 20) keep theirs. */
+static const uint8_t reportedSv[] = { [5] = 6, [6] = 7, [7] = 8, [8] = 9, [9] = 31, [10] = 32, [11] = 33, [12] = 34,
+	[13] = 13, [14] = 14, [15] = 15, [16] = 16, [17] = 17, [18] = 18, [19] = 19, [20] = 20 };
+
+typedef struct
+{
+	uint32_t sv, device, extended;
+	uint16_t value;
+	char *text; /* a text value, or NULL */
+} DeviceValue;
+
+static DeviceValue *deviceValues;
+static size_t deviceValueCount;
+static uint32_t currentDevice;
+
+/* The device's index: PhysDev01 is 0. */
+static int device_index(const char *name, uint32_t *device)
+{
+	unsigned n;
+	if (sscanf(name, "PhysDev%u", &n) != 1 || n == 0)
+		return 0;
+	*device = n - 1;
+	return 1;
+}
+
+static DeviceValue *device_value(int32_t sv, const char *deviceName, uint32_t extended)
+{
+	DeviceValue *value, *grown;
+	uint32_t device;
+	size_t i;
+	if (sv < 0 || sv >= (int32_t)sizeof reportedSv || reportedSv[sv] == 0 || !device_index(deviceName, &device))
+		return NULL;
+	for (i = 0; i < deviceValueCount; i++)
+	{
+		value = &deviceValues[i];
+		if (value->sv == reportedSv[sv] && value->device == device && value->extended == extended)
+			return value;
+	}
+	if ((grown = realloc(deviceValues, (deviceValueCount + 1) * sizeof *grown)) == NULL)
+		return NULL;
+	deviceValues = grown;
+	value = &deviceValues[deviceValueCount++];
+	memset(value, 0, sizeof *value);
+	value->sv = reportedSv[sv];
+	value->device = device;
+	value->extended = extended;
+	return value;
+}
+
+static void report_device_value(const DeviceValue *value)
+{
+	if (value->text != NULL && callbacks.stringEx != NULL)
+		callbacks.stringEx(engine.physDevClass, value->sv, value->device, value->text);
+	else if (value->text == NULL && callbacks.uint16Ex != NULL)
+		callbacks.uint16Ex(engine.physDevClass, value->sv, value->device, value->value, value->extended);
+}
+
 static void report_checkpoints(int first, int last)
 {
 	int checkpoint;
@@ -100,6 +260,7 @@ EXPORT uint16_t CALL CreateVirtualConsoleInstance(uint64_t *hInstance, int32_t t
 {
 	*hInstance = consoleInstance = ++lastInstance;
 	consoleType = type;
+	load_tags();
 	return 0;
 }
 
@@ -125,7 +286,9 @@ EXPORT uint16_t CALL errWaitForObjectsReady(uint64_t hConsoleInstance)
 EXPORT uint16_t CALL errResumeConsoleInstanceStartup(uint64_t hConsoleInstance)
 {
 	consoleInstance = hConsoleInstance;
-	report_checkpoints(eCHK_STARTUP_OBJECTS, eCHK_COMPLETED_STARTUP);
+	report_checkpoints(eCHK_STARTUP_OBJECTS, eCHK_COMPLETED_STARTUP - 1);
+	report_surface();
+	report_checkpoints(eCHK_COMPLETED_STARTUP, eCHK_COMPLETED_STARTUP);
 	return 0;
 }
 
@@ -156,9 +319,20 @@ EXPORT uint16_t CALL SetupTouchscreen(void *hWindow)
 
 /* Values sent to the console's objects */
 
+/* An encoder turn moves its ring by the steps sent, within the ring. */
 EXPORT BOOL32 CALL SendEncoderValue(const char *name, int32_t level)
 {
+	int32_t encoder = tag_index(EncoderTags, name);
 	keep_number(level, "%s", name);
+	if (encoder >= 0)
+	{
+		ring[encoder] += level;
+		if (ring[encoder] < 0)
+			ring[encoder] = 0;
+		if (ring[encoder] >= engine.ringSegments)
+			ring[encoder] = engine.ringSegments - 1;
+		report_ring(encoder);
+	}
 	return 1;
 }
 
@@ -170,7 +344,10 @@ EXPORT BOOL32 CALL SendEncoderValueToDM(uint8_t dm, const char *name, int32_t le
 
 EXPORT BOOL32 CALL SendFaderValue(const char *name, int32_t level)
 {
+	int32_t fader = tag_index(FaderTags, name);
 	keep_number(level, "%s", name);
+	if (fader >= 0)
+		report_fader(fader, level & ~engine.faderUserFlag);
 	return 1;
 }
 
@@ -184,6 +361,8 @@ EXPORT BOOL32 CALL SendKeypressMessage(const char *name, char data)
 EXPORT BOOL32 CALL SendSwitchMessage(const char *name, BOOL32 data)
 {
 	keep_number(data != 0, "%s", name);
+	if (data)
+		press(name);
 	return 1;
 }
 
@@ -195,21 +374,46 @@ EXPORT BOOL32 CALL SendSwitchMessageToDM(uint8_t dm, const char *name, BOOL32 da
 
 EXPORT BOOL32 CALL SendStringInner(const char *objectName, const char *innerObjectName, int32_t destSv, const char *value)
 {
+	DeviceValue *held = device_value(destSv, innerObjectName, 0);
+	char *copy;
 	keep(value, "%s/%s#%d", objectName, innerObjectName, destSv);
+	if (held != NULL && (copy = strdup(value)) != NULL)
+	{
+		free(held->text);
+		held->text = copy;
+		report_device_value(held);
+	}
 	return 1;
 }
 
+/* The stage box connection and the ranges toggle; a stage box card is held for each position. */
 EXPORT BOOL32 CALL SendUWordInner(const char *objectName, const char *innerObjectName, int32_t destSv, uint16_t value, uint32_t extendedValue)
 {
 	char text[32];
+	DeviceValue *held = device_value(destSv, innerObjectName, destSv == SV_SET_STAGERACK_DEV_CARD ? extendedValue : 0);
 	snprintf(text, sizeof text, "%u %lu", value, (unsigned long)extendedValue);
 	keep(text, "%s/%s#%d", objectName, innerObjectName, destSv);
+	if (destSv == SV_SET_CURRENT_DEV_FROM_ENUM)
+		device_index(innerObjectName, &currentDevice);
+	if (held != NULL)
+	{
+		/* the ranges keep their state variable */
+		int toggles = destSv == SV_SET_STAGERACK_DEV_CONNECTED || held->sv == (uint32_t)destSv;
+		held->value = toggles ? !held->value : value;
+		report_device_value(held);
+	}
 	return 1;
 }
 
 EXPORT void CALL SetValueUByte(const char *objectName, uint16_t svId, uint8_t newValue)
 {
+	size_t i;
 	keep_number(newValue, "%s#%u", objectName, svId);
+	if (svId != SV_DBASEMIR_SERV_REGISTER)
+		return;
+	for (i = 0; i < deviceValueCount; i++)
+		if (deviceValues[i].sv < SV_STAGERACK_DEV_SHORT_NAME || deviceValues[i].device == currentDevice)
+			report_device_value(&deviceValues[i]);
 }
 
 EXPORT void CALL SetValueUWord(const char *objectName, uint16_t svId, uint16_t newValue)

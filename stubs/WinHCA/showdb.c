@@ -4,7 +4,8 @@
  * cuelist and the snapshots, held in memory. Export writes the show as plain text to a file named
  * after the show in the SetImpExpPath folder, Import reads such a file back (see write_show for the
  * format). Every entry point answers a DBErrcode (VCommon/HAL/HALEnums.cs). Recalling a cue marks
- * it and its snapshot active; no console state is stored or recalled.
+ * it and its snapshot active; no console state is stored or recalled. The surface's cue keys
+ * store and recall cues here too (CueKey).
  */
 #include <stdlib.h>
 #include <string.h>
@@ -799,33 +800,6 @@ EXPORT DBErrcode CALL GetSelectedSnapshot(uint32_t *id)
 	return DB_ERR_SUCCESS;
 }
 
-EXPORT DBErrcode CALL GetActiveSnapshot(uint32_t *id)
-{
-	NEED_SHOW();
-	if (show.activeSnapshot == 0)
-		return DB_NOT_SET;
-	*id = show.activeSnapshot;
-	return DB_ERR_SUCCESS;
-}
-
-EXPORT DBErrcode CALL SetSelectedSnapshot(uint32_t id)
-{
-	Snapshot *snapshot;
-	DBErrcode rc = find_snapshot(id, &snapshot);
-	if (rc == DB_ERR_SUCCESS)
-		show.selectedSnapshot = id;
-	return rc;
-}
-
-EXPORT DBErrcode CALL SetActiveSnapshot(uint32_t id)
-{
-	Snapshot *snapshot;
-	DBErrcode rc = find_snapshot(id, &snapshot);
-	if (rc == DB_ERR_SUCCESS)
-		show.activeSnapshot = id;
-	return rc;
-}
-
 EXPORT DBErrcode CALL GetSnapshotIndex(uint32_t id, uint16_t *index)
 {
 	Snapshot *snapshot;
@@ -927,6 +901,36 @@ EXPORT DBErrcode CALL CreateCueInActiveCuelist(const char *name, uint32_t *cueId
 		|| (rc = CreateSnapshot(name, snapshotId)) != DB_ERR_SUCCESS)
 		return rc;
 	return CreateCue(show.activeCuelist, *snapshotId, cuelist->cueCount, name, cueId);
+}
+
+/*
+ * The cue keys of the surface (console.c): Store stores a cue at the end of the active cuelist,
+ * making a cuelist first where there is none, and selects it; Recall recalls the selected cue,
+ * Next the cue after the active one. Exported for the compact engine, whose keys act here too.
+ */
+EXPORT void CALL CueKey(int key)
+{
+	Cuelist *cuelist;
+	uint32_t cueId, snapshotId;
+	char name[32];
+	if (key == CUE_STORE && show.exists && show.activeCuelist == 0 && CreateCuelist("Cuelist 1", &cueId) == DB_ERR_SUCCESS)
+		show.activeCuelist = cueId;
+	if (find_cuelist(show.activeCuelist, &cuelist) != DB_ERR_SUCCESS)
+		return;
+	switch (key)
+	{
+	case CUE_STORE:
+		snprintf(name, sizeof name, "Cue %u", cuelist->cueCount + 1);
+		if (CreateCueInActiveCuelist(name, &cueId, &snapshotId) == DB_ERR_SUCCESS)
+			cuelist->selectedCue = cueId;
+		break;
+	case CUE_RECALL:
+		RecallCue(show.activeCuelist, cuelist->selectedCue);
+		break;
+	case CUE_NEXT:
+		RecallNextCue(show.activeCuelist, &cueId);
+		break;
+	}
 }
 
 /* Export and Import */
@@ -1186,14 +1190,19 @@ static DBErrcode read_show(FILE *f)
 	return first && rc == DB_ERR_SUCCESS ? DB_FORMAT_ERROR : rc;
 }
 
-/* Reads a show that Export wrote; it replaces the show only when the whole file reads. */
+/*
+ * Reads a show that Export wrote; it replaces the show only when the whole file reads. With no
+ * name it reads the show's own file: the one last saved or opened, else the show's name.
+ */
 EXPORT DBErrcode CALL Import(const char *name)
 {
 	char file[TEXT_LEN];
 	Show old;
 	FILE *f;
-	DBErrcode rc = show_file(name, file);
-	if (rc != DB_ERR_SUCCESS)
+	DBErrcode rc = DB_ERR_SUCCESS;
+	if (name != NULL && name[0] == 0 && show.fileName[0] != 0)
+		sprintf(file, "%s%s", show.filePath, show.fileName);
+	else if ((rc = show_file(name != NULL && name[0] == 0 ? show.name : name, file)) != DB_ERR_SUCCESS)
 		return rc;
 	if ((f = fopen(file, "r")) == NULL)
 		return DB_FILE_NOT_FOUND;

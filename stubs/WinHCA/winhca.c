@@ -1,15 +1,64 @@
 /*
  * Stand-in for the console engine WinHCA.dll: the entry points of its own (StratCommsSi.cs
- * NativeMethods) beside those of console.c and the show database of showdb.c. It keeps the
- * callbacks it is given, the channel names and the patching the program sends; asked for a
- * patching refresh, it reports the kept patching back through the patch block callbacks.
+ * NativeMethods) beside those of console.c and the show database of showdb.c. At the end of
+ * start-up it also reports each fader strip's OLED (its role, and a name made from the strip's
+ * position) and the patching's channel counts; a channel name sent for a strip comes back as the
+ * text of its name line. It keeps the patching the program sends; a patch configuration sent, or
+ * a patching refresh, reports the channel counts and the kept patching back.
  */
 #include <stdlib.h>
 #include <string.h>
 #include "engine.h"
 
-/* A callback that is only kept, never called. */
-typedef void (CALL *KeptCallback)(void);
+void load_tags(void)
+{
+#include "SiTags.inc"
+}
+
+/* eParameterGroup (cesEnums.cs) in the top byte of an OLED's index, the display line (eDispString)
+   in bits 8 to 15 and the OLED (OLedTags) below. */
+enum { GROUP_DISPLAY_STRING = 5, GROUP_ROLE = 6, LINE_NAME = 11 };
+/* eOledRole (cesEnums.cs): roles that make the name line editable. */
+enum { ROLE_MONO_INPUT_LEFT = 0, ROLE_OUTPUT = 6 };
+/* eBays (VirtualPatch.cs): LEFT_BAY, RIGHT_BAY, CENTRE_BAY, by the letter of their OLEDs. */
+static const char bayLetters[] = "LRC";
+
+/* The OLED of a bay's strip: the strip in slot 0 of the left bay has OLedL01. */
+static int32_t strip_oled(unsigned bay, unsigned slot)
+{
+	char name[16];
+	if (bay >= sizeof bayLetters - 1)
+		return -1;
+	snprintf(name, sizeof name, "OLed%c%02u", bayLetters[bay], slot + 1);
+	return tag_index(OLedTags, name);
+}
+
+static void report_name(int32_t oled, const char *name)
+{
+	if (callbacks.string != NULL)
+		callbacks.string(name, GROUP_DISPLAY_STRING << 24 | LINE_NAME << 8 | oled);
+}
+
+static void report_counts(void);
+
+/* Each strip's OLED: an input's role, or an output's in the centre bay, and its name ("L01"). */
+static void report_own_state(void)
+{
+	unsigned bay, slot;
+	int32_t oled;
+	for (bay = 0; bay < sizeof bayLetters - 1; bay++)
+		for (slot = 0; (oled = strip_oled(bay, slot)) >= 0; slot++)
+		{
+			if (callbacks.byte != NULL)
+				callbacks.byte(bayLetters[bay] == 'C' ? ROLE_OUTPUT : ROLE_MONO_INPUT_LEFT, GROUP_ROLE << 24 | oled);
+			report_name(oled, OLedTags[oled] + strlen("OLed"));
+		}
+	report_counts();
+}
+
+/* LED_ON (MHxD eLedColours); a ring of 21 lights (VirtualConstants.EncoderSegmentsSi);
+   DMHX_VIRTUAL_PHYSICAL_DEVICE (MHxD eHcaClass); the cue keys (StoreSwString, RecallSwString, NextSwString). */
+const Engine engine = { SwitchTags, EncoderTags, 9, 21, 0, 482, { "AutoStoreSw", "AutoRecallSw", "AutoNextSw" }, report_own_state };
 
 /* PatchEvent (Patching.cs): its fields in declaration order. */
 typedef struct
@@ -38,23 +87,23 @@ typedef struct
 #define PATCH_EVENT_BLOCK 128
 #define PATCH_CONFIG_BLOCK 64
 
+/* ChannelCounts (nsAudioPatchMatrix/ChannelCounts.cs): its 19 counts in declaration order. */
+typedef struct
+{
+	int32_t count[19];
+} ChannelCounts;
+
+/* The count of ChannelCounts that each ELogicalIOType adds to, or -1. */
+static const int8_t countOfType[] = { -1, 0 /* mic */, 1 /* stereo */, 3 /* digital in */, -1, -1, 13 /* bus */,
+	15 /* main */, 16 /* monitor */, 14 /* matrix */, 17 /* digital out */, -1, -1, 10 /* oscillator */, 9 /* talkback */ };
+
+typedef BOOL32 (CALL *CallbackFnPatchChannelCounts)(ChannelCounts counts);
 typedef BOOL32 (CALL *CallbackFnPatchEventBlock)(PatchEvent *patchEvents, uint16_t dataLen);
 typedef BOOL32 (CALL *CallbackFnPatchConfigBlock)(PatchConfig *patchConfigs, uint16_t dataLen);
 
-static struct
-{
-	CallbackFnByte byte;
-	CallbackFnWord word, levelWord, encoderWord;
-	CallbackFnString string;
-	CallbackFnExByte encoderLed;
-	CallbackFnLong encoderSegmentLeds;
-	CallbackFnBlock block;
-	KeptCallback lcdWindowRequested, patchChannelCount, patchEvent;
-	CallbackFnPatchEventBlock patchEventBlock;
-	CallbackFnPatchConfigBlock patchConfigBlock;
-	CallbackFnStringEx stringEx;
-	CallbackFnUInt16Ex uint16Ex;
-} callbacks;
+static CallbackFnPatchChannelCounts patchChannelCountsCallback;
+static CallbackFnPatchEventBlock patchEventBlockCallback;
+static CallbackFnPatchConfigBlock patchConfigBlockCallback;
 
 /* The kept patching: a patch event for each destination, a configuration for each module. */
 static PatchEvent *patchEvents;
@@ -65,32 +114,30 @@ static uint16_t patchConfigCount;
 EXPORT void CALL vSetupCallbacksHCA2KToVirtualMHxD(uint64_t hConsoleInstance,
 	CallbackFnByte pfnByte, CallbackFnWord pfnWord, CallbackFnWord pfnLevelWord, CallbackFnWord pfnEncoderWord,
 	CallbackFnString pfnString, CallbackFnExByte pfnEncoderLed, CallbackFnLong pfnEncoderSegmentLeds,
-	CallbackFnBlock pfnBlock, CallbackFnStatus pfnStatus, KeptCallback pfnLCDWindowRequested,
-	KeptCallback pfnPatchChannelCount, KeptCallback pfnPatchEvent, CallbackFnPatchEventBlock pfnPatchEventBlock,
+	CallbackFnBlock pfnBlock, CallbackFnStatus pfnStatus, void *pfnLCDWindowRequested,
+	CallbackFnPatchChannelCounts pfnPatchChannelCount, void *pfnPatchEvent, CallbackFnPatchEventBlock pfnPatchEventBlock,
 	CallbackFnPatchConfigBlock pfnPatchConfigBlock, CallbackFnStringEx pfnStringEx, CallbackFnUInt16Ex pfnUInt16Ex)
 {
 	consoleInstance = hConsoleInstance;
 	callbacks.byte = pfnByte;
 	callbacks.word = pfnWord;
-	callbacks.levelWord = pfnLevelWord;
-	callbacks.encoderWord = pfnEncoderWord;
 	callbacks.string = pfnString;
 	callbacks.encoderLed = pfnEncoderLed;
 	callbacks.encoderSegmentLeds = pfnEncoderSegmentLeds;
-	callbacks.block = pfnBlock;
-	statusCallback = pfnStatus;
-	callbacks.lcdWindowRequested = pfnLCDWindowRequested;
-	callbacks.patchChannelCount = pfnPatchChannelCount;
-	callbacks.patchEvent = pfnPatchEvent;
-	callbacks.patchEventBlock = pfnPatchEventBlock;
-	callbacks.patchConfigBlock = pfnPatchConfigBlock;
 	callbacks.stringEx = pfnStringEx;
 	callbacks.uint16Ex = pfnUInt16Ex;
+	statusCallback = pfnStatus;
+	patchChannelCountsCallback = pfnPatchChannelCount;
+	patchEventBlockCallback = pfnPatchEventBlock;
+	patchConfigBlockCallback = pfnPatchConfigBlock;
 }
 
 EXPORT BOOL32 CALL SendChannelName(uint16_t bay, uint16_t slot, const char *channelName, uint16_t svChannelNameChange)
 {
+	int32_t oled = strip_oled(bay, slot);
 	keep(channelName, "bay %u slot %u#%u", bay, slot, svChannelNameChange);
+	if (oled >= 0)
+		report_name(oled, channelName);
 	return 1;
 }
 
@@ -105,8 +152,8 @@ static void reportPatchEvents(const PatchEvent *events, uint16_t n)
 		eventBlock[i].patchAction = PATCH_ACTION_INVALID;
 	}
 	memcpy(eventBlock, events, n * sizeof *eventBlock);
-	if (callbacks.patchEventBlock != NULL)
-		callbacks.patchEventBlock(eventBlock, n);
+	if (patchEventBlockCallback != NULL)
+		patchEventBlockCallback(eventBlock, n);
 }
 
 /*
@@ -143,6 +190,36 @@ EXPORT BOOL32 CALL SendPatchEvent(PatchEvent patchEvent)
 	return 1;
 }
 
+/* The channel counts of the patch configurations held: a module's channels, first to last, counted by its type. */
+static void report_counts(void)
+{
+	ChannelCounts counts;
+	uint16_t i;
+	int32_t type;
+	memset(&counts, 0, sizeof counts);
+	for (i = 0; i < patchConfigCount; i++)
+	{
+		type = patchConfigs[i].logicalIOType;
+		if (type >= 0 && type < (int32_t)sizeof countOfType && countOfType[type] >= 0)
+			counts.count[countOfType[type]] += patchConfigs[i].logicalConnectionEndingPosition - patchConfigs[i].logicalConnectionStartingPosition + 1;
+	}
+	if (patchChannelCountsCallback != NULL)
+		patchChannelCountsCallback(counts);
+}
+
+static void report_patch_configs(void)
+{
+	PatchConfig configBlock[PATCH_CONFIG_BLOCK];
+	uint16_t from, n;
+	for (from = 0; patchConfigBlockCallback != NULL && from < patchConfigCount; from += n)
+	{
+		n = patchConfigCount - from < PATCH_CONFIG_BLOCK ? patchConfigCount - from : PATCH_CONFIG_BLOCK;
+		memset(configBlock, 0, sizeof configBlock);
+		memcpy(configBlock, patchConfigs + from, n * sizeof *configBlock);
+		patchConfigBlockCallback(configBlock, n);
+	}
+}
+
 EXPORT BOOL32 CALL SendPatchConfig(PatchConfig patchConfig)
 {
 	uint16_t i;
@@ -158,24 +235,20 @@ EXPORT BOOL32 CALL SendPatchConfig(PatchConfig patchConfig)
 		patchConfigCount++;
 	}
 	patchConfigs[i] = patchConfig;
+	report_counts();
+	report_patch_configs();
 	return 1;
 }
 
 EXPORT void CALL RequestPatchingRefresh(void)
 {
-	PatchConfig configBlock[PATCH_CONFIG_BLOCK];
 	uint16_t from, n;
 
+	report_counts();
 	for (from = 0; from < patchEventCount; from += n)
 	{
 		n = patchEventCount - from < PATCH_EVENT_BLOCK ? patchEventCount - from : PATCH_EVENT_BLOCK;
 		reportPatchEvents(patchEvents + from, n);
 	}
-	for (from = 0; callbacks.patchConfigBlock != NULL && from < patchConfigCount; from += n)
-	{
-		n = patchConfigCount - from < PATCH_CONFIG_BLOCK ? patchConfigCount - from : PATCH_CONFIG_BLOCK;
-		memset(configBlock, 0, sizeof configBlock);
-		memcpy(configBlock, patchConfigs + from, n * sizeof *configBlock);
-		callbacks.patchConfigBlock(configBlock, n);
-	}
+	report_patch_configs();
 }

@@ -1,9 +1,10 @@
 /*
  * Stand-in for the console engine of the compact models, ZenleLixMixerDLL.dll: the entry points of
  * its own (StratCommsZenleLix.cs NativeMethods) beside those it shares with WinHCA.dll
- * (../WinHCA/console.c). It keeps the callbacks it is given and the values the program sends, and
- * Export writes those values to a plain-text file (the program names none: then its own,
- * ZenleLixMixerShow.txt in the working folder), one "object<TAB>value" a line.
+ * (../WinHCA/console.c), which report the surface back through the callbacks it is given; its cue
+ * keys act on WinHCA.dll's show database. Export writes the values the program has sent to a
+ * plain-text file (the program names none: then its own, ZenleLixMixerShow.txt in the working
+ * folder), one "object<TAB>value" a line.
  */
 #include <string.h>
 #include "../WinHCA/engine.h"
@@ -18,19 +19,17 @@ enum
 	DB_FILE_WRITE_ERROR = 16
 };
 
-static struct
+void load_tags(void)
 {
-	CallbackFnByte byte;
-	CallbackFnWord word, levelWord, encoderWord;
-	CallbackFnString string;
-	CallbackFnExByte encoderLed;
-	CallbackFnLong encoderSegmentLeds;
-	CallbackFnBlock block;
-	CallbackFnStringEx stringEx;
-	CallbackFnUInt16Ex uint16Ex;
-} callbacks;
+#include "ZenleLixTags.inc"
+}
 
-static BOOL32 started;
+/* A switch's LED and an encoder's ring are reported by their index in LedTags; a lit switch shows
+   its first colour (1); a ring of 15 lights (VirtualConstants.EncoderSegmentsZenleLix); a fader
+   value carries 1024 when the user moved it (UserGeneratedValue); DMHX_VIRTUAL_PHYSICAL_DEVICE
+   (SiCompact eHcaClass); the cue keys (StoreSwString, RecallSwString, NextSwString). */
+const Engine engine = { LedTags, LedTags, 1, 15, 1024, 514,
+	{ "Coordinator\\UI\\CueList\\StoreSw", "Coordinator\\UI\\CueList\\RecallSw", "Coordinator\\UI\\CueList\\NextSw" }, NULL };
 
 EXPORT void CALL vSetupCallbacksHCA2KToVirtualMHxD(uint64_t hConsoleInstance,
 	CallbackFnByte pfnByte, CallbackFnWord pfnWord, CallbackFnWord pfnLevelWord, CallbackFnWord pfnEncoderWord,
@@ -40,75 +39,12 @@ EXPORT void CALL vSetupCallbacksHCA2KToVirtualMHxD(uint64_t hConsoleInstance,
 	consoleInstance = hConsoleInstance;
 	callbacks.byte = pfnByte;
 	callbacks.word = pfnWord;
-	callbacks.levelWord = pfnLevelWord;
-	callbacks.encoderWord = pfnEncoderWord;
 	callbacks.string = pfnString;
 	callbacks.encoderLed = pfnEncoderLed;
 	callbacks.encoderSegmentLeds = pfnEncoderSegmentLeds;
-	callbacks.block = pfnBlock;
-	statusCallback = pfnStatus;
 	callbacks.stringEx = pfnStringEx;
 	callbacks.uint16Ex = pfnUInt16Ex;
-}
-
-EXPORT uint16_t CALL ActivateConsoleInstance(uint64_t hConsoleInstance, uint8_t consoleTypeId)
-{
-	consoleInstance = hConsoleInstance;
-	consoleType = consoleTypeId;
-	return 0;
-}
-
-EXPORT BOOL32 CALL start(void)
-{
-	started = 1;
-	return started;
-}
-
-EXPORT void CALL SetValue(int32_t hcaClass, uint16_t svId, BOOL32 newValue)
-{
-	keep_number(newValue != 0, "class %ld#%u", (long)hcaClass, svId);
-}
-
-EXPORT BOOL32 CALL SendByteToDM(uint8_t dm, const char *name, uint8_t level, int32_t destSv)
-{
-	keep_number(level, "DM%u/%s#%ld", dm, name, (long)destSv);
-	return 1;
-}
-
-EXPORT BOOL32 CALL SendWordToDM(uint8_t dm, const char *name, int16_t level, int32_t destSv)
-{
-	keep_number(level, "DM%u/%s#%ld", dm, name, (long)destSv);
-	return 1;
-}
-
-EXPORT BOOL32 CALL SendLongToDM(uint8_t dm, const char *name, int32_t level, int32_t destSv)
-{
-	keep_number(level, "DM%u/%s#%ld", dm, name, (long)destSv);
-	return 1;
-}
-
-EXPORT BOOL32 CALL SendWordValue(const char *name, int16_t level, int32_t destSv)
-{
-	keep_number(level, "%s#%ld", name, (long)destSv);
-	return 1;
-}
-
-EXPORT BOOL32 CALL SendLongValue(const char *name, int32_t level, int32_t destSv)
-{
-	keep_number(level, "%s#%ld", name, (long)destSv);
-	return 1;
-}
-
-EXPORT BOOL32 CALL ActivateAssignmetSet(const char *name)
-{
-	keep_number(1, "assignment set %s", name);
-	return 1;
-}
-
-EXPORT BOOL32 CALL DeActivateAssignmetSet(const char *name)
-{
-	keep_number(0, "assignment set %s", name);
-	return 1;
+	statusCallback = pfnStatus;
 }
 
 EXPORT int32_t CALL Export(const char *fileName)

@@ -98,9 +98,11 @@ namespace VirtualSix.Tests
 
                 Assert.Equal(DBErrcode.DB_ERR_SUCCESS, db.ExportShow());
                 Assert.False(ConDb.NodeDirty);
-                ConDb.NativeMethods.eNewShow();
-                // What ImportShow("Gala", true) runs; the method can't be compiled here, as it names MessageBox.
-                Assert.Equal(DBErrcode.DB_ERR_SUCCESS, ConDb.NativeMethods.Import("Gala"));
+                db.ShowName = "Matinee";
+                db.DeleteCuelist(cuelist);
+                // What Open Show runs: ImportShow() is Import(""), the show's own file; the method
+                // can't be compiled here, as it names MessageBox.
+                Assert.Equal(DBErrcode.DB_ERR_SUCCESS, ConDb.NativeMethods.Import(""));
 
                 Assert.Equal("Gala", db.ShowName);
                 Assert.Equal("Two lines\n\tof notes \\ more", db.ShowNotes);
