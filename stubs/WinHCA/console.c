@@ -118,9 +118,8 @@ int32_t tag_index(const char *const *tags, const char *name)
 static uint8_t lit[TAG_COUNT];
 static int ring[TAG_COUNT];
 
-static void report_led(const char *name)
+static void report_led(int32_t led)
 {
-	int32_t led = tag_index(engine.ledTags, name);
 	if (led >= 0 && callbacks.byte != NULL)
 		callbacks.byte(lit[led] ? engine.ledLit : 0, led);
 }
@@ -147,7 +146,7 @@ static void report_surface(void)
 	for (i = 0; i < TAG_COUNT; i++)
 	{
 		if (SwitchTags[i] != NULL)
-			report_led(SwitchTags[i]);
+			report_led(tag_index(engine.ledTags, SwitchTags[i]));
 		if (FaderTags[i] != NULL)
 			report_fader(i, 0);
 		if (EncoderTags[i] != NULL)
@@ -168,7 +167,7 @@ static void press(const char *name)
 	if (led >= 0)
 	{
 		lit[led] = !lit[led];
-		report_led(name);
+		report_led(led);
 	}
 	for (key = CUE_STORE; key <= CUE_NEXT; key++)
 		if (strcmp(name, engine.cueKeys[key]) == 0)
@@ -245,6 +244,21 @@ static void report_device_value(const DeviceValue *value)
 		callbacks.stringEx(engine.physDevClass, value->sv, value->device, value->text);
 	else if (value->text == NULL && callbacks.uint16Ex != NULL)
 		callbacks.uint16Ex(engine.physDevClass, value->sv, value->device, value->value, value->extended);
+}
+
+void set_callbacks(uint64_t hConsoleInstance, CallbackFnByte pfnByte, CallbackFnWord pfnWord, CallbackFnString pfnString,
+	CallbackFnExByte pfnEncoderLed, CallbackFnLong pfnEncoderSegmentLeds, CallbackFnStatus pfnStatus,
+	CallbackFnStringEx pfnStringEx, CallbackFnUInt16Ex pfnUInt16Ex)
+{
+	consoleInstance = hConsoleInstance;
+	callbacks.byte = pfnByte;
+	callbacks.word = pfnWord;
+	callbacks.string = pfnString;
+	callbacks.encoderLed = pfnEncoderLed;
+	callbacks.encoderSegmentLeds = pfnEncoderSegmentLeds;
+	callbacks.stringEx = pfnStringEx;
+	callbacks.uint16Ex = pfnUInt16Ex;
+	statusCallback = pfnStatus;
 }
 
 static void report_checkpoints(int first, int last)

@@ -47,6 +47,11 @@ typedef struct
 
 extern Callbacks callbacks;
 
+/* Keeps the console instance, the callbacks both engines call and the status callback. */
+void set_callbacks(uint64_t hConsoleInstance, CallbackFnByte pfnByte, CallbackFnWord pfnWord, CallbackFnString pfnString,
+	CallbackFnExByte pfnEncoderLed, CallbackFnLong pfnEncoderSegmentLeds, CallbackFnStatus pfnStatus,
+	CallbackFnStringEx pfnStringEx, CallbackFnUInt16Ex pfnUInt16Ex);
+
 /* The status callback, through which console.c reports the start-up checkpoints. */
 extern CallbackFnStatus statusCallback;
 

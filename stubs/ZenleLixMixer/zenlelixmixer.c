@@ -36,15 +36,7 @@ EXPORT void CALL vSetupCallbacksHCA2KToVirtualMHxD(uint64_t hConsoleInstance,
 	CallbackFnString pfnString, CallbackFnExByte pfnEncoderLed, CallbackFnLong pfnEncoderSegmentLeds,
 	CallbackFnBlock pfnBlock, CallbackFnStatus pfnStatus, CallbackFnStringEx pfnStringEx, CallbackFnUInt16Ex pfnUInt16Ex)
 {
-	consoleInstance = hConsoleInstance;
-	callbacks.byte = pfnByte;
-	callbacks.word = pfnWord;
-	callbacks.string = pfnString;
-	callbacks.encoderLed = pfnEncoderLed;
-	callbacks.encoderSegmentLeds = pfnEncoderSegmentLeds;
-	callbacks.stringEx = pfnStringEx;
-	callbacks.uint16Ex = pfnUInt16Ex;
-	statusCallback = pfnStatus;
+	set_callbacks(hConsoleInstance, pfnByte, pfnWord, pfnString, pfnEncoderLed, pfnEncoderSegmentLeds, pfnStatus, pfnStringEx, pfnUInt16Ex);
 }
 
 EXPORT int32_t CALL Export(const char *fileName)
