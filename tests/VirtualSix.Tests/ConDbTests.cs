@@ -141,6 +141,16 @@ namespace VirtualSix.Tests
             }
         }
 
+        [Fact]
+        public void ExportThatFailsLeavesTheShowUnsaved()
+        {
+            db.ShowFolderInfo = new DirectoryInfo(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
+            db.ShowName = "Gala";
+
+            Assert.NotEqual(DBErrcode.DB_ERR_SUCCESS, db.ExportShow());
+            Assert.True(ConDb.NodeDirty);
+        }
+
         #endregion
 
         #region Cuelists

@@ -236,6 +236,8 @@ namespace VirtualSix
 
     private DirectoryInfo m_showFolderInfo;
 
+    private bool m_bShowCleared = false;
+
 		static ConDb()
 		{
 			Instance = new ConDb();
@@ -272,10 +274,12 @@ namespace VirtualSix
     public DBErrcode ClearShow()
     {
         DBErrcode rc = DBErrcode.DB_ERR_SUCCESS;
+        m_bShowCleared = false;
 
         if ( MessageBox.Show("This will destroy your existing show and all its cues. Are you sure you wish to continue?", "Confirm new show...", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
         {
             rc = NativeMethods.eNewShow();
+            m_bShowCleared = true;
         }
 
         return rc;
@@ -316,7 +320,11 @@ namespace VirtualSix
     public DBErrcode LoadDefaultShow()
     {
         //Clear the console DB
-        this.ClearShow();
+        DBErrcode rc = this.ClearShow();
+        if (rc != DBErrcode.DB_ERR_SUCCESS || !m_bShowCleared)
+        {
+            return rc;
+        }
 
         NativeMethods.SetShowNotes("");
         NativeMethods.SetShowVersion(2, 0, 3);
@@ -331,8 +339,12 @@ namespace VirtualSix
 
     public DBErrcode ExportShow()
     {
-        NodeDirty = false;
-        return NativeMethods.Export(this.ShowName);
+        DBErrcode rc = NativeMethods.Export(this.ShowName);
+        if (rc == DBErrcode.DB_ERR_SUCCESS)
+        {
+            NodeDirty = false;
+        }
+        return rc;
     }
 
     public DBErrcode ImportShow(string showName, bool silent)
