@@ -135,6 +135,7 @@ namespace VirtualSix
                 return;
             VirtualSiInterface.NormalExit = Settings.Default.NormalExit;
             Settings.Default.NormalExit = false;
+            Settings.Default.Save();
             //delete contents of temp folder
             if (!VirtualSiInterface.NormalExit && IsDeleteTempData())
             {
@@ -368,9 +369,11 @@ namespace VirtualSix
             bool result = false;
             try
             {
-                RegistryKey regKey = Registry.CurrentUser.OpenSubKey(@"Software\Talvitra Pro\Pellenor\VirtualSi");
-                int resultInt = (int)regKey.GetValue("AllowTestHarness", result);
-                result = resultInt == 1 ? true : false;
+                using (RegistryKey regKey = Registry.CurrentUser.OpenSubKey(@"Software\Talvitra Pro\Pellenor\VirtualSi"))
+                {
+                    int resultInt = (int)regKey.GetValue("AllowTestHarness", result);
+                    result = resultInt == 1 ? true : false;
+                }
             }
             catch (Exception)
             {
@@ -391,7 +394,9 @@ namespace VirtualSix
             {
                 if (e.MiddleButton == MouseButtonState.Pressed)
                 {
-                    borderZoomable.RenderTransformOrigin = e.GetPosition(null);
+                    Point originPos = e.GetPosition(borderZoomable);
+                    borderZoomable.RenderTransformOrigin = new Point(originPos.X / borderZoomable.ActualWidth,
+                        originPos.Y / borderZoomable.ActualHeight);
                     Console.WriteLine("origin set to " + borderZoomable.RenderTransformOrigin);
                 }
             }
@@ -422,8 +427,9 @@ namespace VirtualSix
 
         private void ButtonFindPanel_Click(object sender, RoutedEventArgs e)
         {
-            var userControl = (UserControl)borderZoomable.Child;
-            userControl.BringIntoView();
+            var userControl = borderZoomable.Child as FrameworkElement;
+            if (userControl != null)
+                userControl.BringIntoView();
         }
 
         private void ButtonFindTouchscreen_Click(object sender, RoutedEventArgs e)
@@ -450,9 +456,11 @@ namespace VirtualSix
             bool result = false;
             try
             {
-                RegistryKey regKey = Registry.CurrentUser.OpenSubKey(@"Software\Talvitra Pro\Pellenor\VirtualSi");
-                int resultInt = (int)regKey.GetValue("HideSplash", result);
-                result = resultInt == 1 ? true : false;
+                using (RegistryKey regKey = Registry.CurrentUser.OpenSubKey(@"Software\Talvitra Pro\Pellenor\VirtualSi"))
+                {
+                    int resultInt = (int)regKey.GetValue("HideSplash", result);
+                    result = resultInt == 1 ? true : false;
+                }
             }
             catch (Exception)
             {
@@ -824,9 +832,11 @@ namespace VirtualSix
             bool result = false;
             try
             {
-                RegistryKey regKey = Registry.CurrentUser.OpenSubKey(@"Software\Talvitra Pro\Pellenor\VirtualSi");
-                int resultInt = (int)regKey.GetValue("DeleteTempData", result);
-                result = resultInt != 0 ? true : false;
+                using (RegistryKey regKey = Registry.CurrentUser.OpenSubKey(@"Software\Talvitra Pro\Pellenor\VirtualSi"))
+                {
+                    int resultInt = (int)regKey.GetValue("DeleteTempData", result);
+                    result = resultInt != 0 ? true : false;
+                }
             }
             catch (Exception)
             {
@@ -1002,8 +1012,9 @@ namespace VirtualSix
             panAndZoomIOModuleConfig.Content = viewBox;
             panAndZoomIOModuleConfig.VerticalAlignment = VerticalAlignment.Top;
             var result = new DockableWindow();
-            result.FloatingLocation = moduleConfigPos;
-            result.FloatingSize = new Size(750, SystemParameters.PrimaryScreenHeight * 0.4);
+            result.FloatingLocation = fatRemoteControlPos;
+            result.FloatingSize = new Size(fatRemoteControlWidth ?? 750,
+                                           fatRemoteControlHeight ?? SystemParameters.PrimaryScreenHeight * 0.4);
             result.Name = "FatRemoteControl";
             result.Title = "Fat Channel Remote Control";
             result.Child = panAndZoomIOModuleConfig;
