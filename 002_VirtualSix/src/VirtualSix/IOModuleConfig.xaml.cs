@@ -1171,11 +1171,13 @@ namespace VirtualSix
 
       private void CheckboxShowAllInputs_Click(object sender, System.Windows.RoutedEventArgs e)
       {
+         showAllInputs = ((System.Windows.Controls.Primitives.ToggleButton)sender).IsChecked;
          UpdateRangesAndConnections(CurrentSlotIndex);
       } // CheckboxShowAllInputs_Click().
 
       private void CheckboxShowAllOutputs_Click(object sender, System.Windows.RoutedEventArgs e)
       {
+         showAllOutputs = ((System.Windows.Controls.Primitives.ToggleButton)sender).IsChecked;
          UpdateRangesAndConnections(CurrentSlotIndex);
       } // CheckboxShowAllOutputs_Click().
 
