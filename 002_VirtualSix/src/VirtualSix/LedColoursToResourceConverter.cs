@@ -65,6 +65,8 @@ namespace VirtualSix
                 case eLedColours.TRI_SW_COLOUR_YELLOW: retVal = (DependencyObject)Application.Current.TryFindResource(resourceName + "YELLOW"); break;
                 case eLedColours.TRI_SW_COLOUR_ORANGE: retVal = (DependencyObject)Application.Current.TryFindResource(resourceName + "ORANGE"); break;
                 case eLedColours.TRI_SW_COLOUR_WHITE: retVal = (DependencyObject)Application.Current.TryFindResource(resourceName + "WHITE"); break;
+                case eLedColours.TRI_SW_COLOUR_PURPLE: retVal = (DependencyObject)Application.Current.TryFindResource(resourceName + "PURPLE"); break;
+                case eLedColours.TRI_SW_COLOUR_LT_CYAN: retVal = (DependencyObject)Application.Current.TryFindResource(resourceName + "CYAN"); break;
                 default:
                     retVal = (DependencyObject)Application.Current.TryFindResource(resourceName + "OFF");
                     break;
