@@ -75,6 +75,12 @@ namespace VirtualSix{
         }
 
         private void buttonOK_Click(object sender, RoutedEventArgs e) {
+            ushort uParsedConnection;
+            if (!ushort.TryParse(textBoxConnectionInStart.Text, out uParsedConnection) || !ushort.TryParse(textBoxConnectionInEnd.Text, out uParsedConnection)) {
+                MessageBox.Show("Please enter a valid connection position.");
+                return;
+            }
+
             bool bPatchConfigHasChanged = false;
 
             if (_PatchConfig.ModuleLabel != textBoxModuleDescription.Text) {
