@@ -95,8 +95,8 @@ namespace VirtualSix
             if (zoomTransform == null)
                 return;
 
-            translateTransform.X = -x * zoomTransform.ScaleX;
-            translateTransform.Y = -y * zoomTransform.ScaleY;
+            translateTransform.X = -x * deltaZoom;
+            translateTransform.Y = -y * deltaZoom;
 
             zoomTransform.ScaleX = deltaZoom;
             zoomTransform.ScaleY = deltaZoom;
