@@ -95,6 +95,11 @@ namespace VirtualSix
         {
             if (obj == null) return false;
 
+            Patch p2 = obj as Patch;
+            if (p2 != null)
+                return this.SourceType == p2.SourceType && this.SourceChannel == p2.SourceChannel && this.DestType == p2.DestType
+                    && this.DestChannel == p2.DestChannel && this.DirectOutType == p2.DirectOutType;
+
             if (!(obj is PatchEvent)) return false;
 
             PatchEvent e2 = (PatchEvent)obj;
@@ -111,7 +116,16 @@ namespace VirtualSix
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + SourceType.GetHashCode();
+                hash = hash * 31 + SourceChannel;
+                hash = hash * 31 + DestType.GetHashCode();
+                hash = hash * 31 + DestChannel;
+                hash = hash * 31 + DirectOutType.GetHashCode();
+                return hash;
+            }
         }
         #endregion
     }

@@ -19,7 +19,7 @@ namespace VirtualSix
         #region METHODS
         public void Update(PatchEvent patchEvent)
         {
-            // Patch.Equals compares a patch with a PatchEvent only, so the patch is found by index.
+            // The patch is found by index, as Patch.Equals takes the PatchEvent itself.
             int index = patchList.FindIndex(p => p.Equals(patchEvent));
 
             if (patchEvent.PatchAction == nsAudioPatchMatrix.EPatchActionType.E_PATCH_ACTION_TYPE_ADD)
