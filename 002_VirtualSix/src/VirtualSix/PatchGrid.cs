@@ -25,6 +25,7 @@ namespace VirtualSix
             gridRows = rows;
 
             this.Loaded += new RoutedEventHandler(PatchGrid_Loaded);
+            this.SizeChanged += (s, args) => { colWidth = this.ActualWidth / gridCols; rowHeight = this.ActualHeight / gridRows; };
             
         }
 
