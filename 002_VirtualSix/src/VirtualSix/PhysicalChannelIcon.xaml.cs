@@ -48,6 +48,7 @@ namespace VirtualSix
                     ui.Digital.Visibility = Visibility.Visible;
                     break;
             }
+            On_InputOutputChanged(obj, args);
 
         }
         #endregion
