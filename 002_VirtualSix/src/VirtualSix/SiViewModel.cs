@@ -282,23 +282,25 @@ namespace VirtualSix
 
         protected void WriteEncoderLightsTest(int encoderId, ref List<string> tests)
         {
-            if (EncoderSegments.ContainsKey(encoderId))
+            if (EncoderLights.ContainsKey(encoderId))
             {
                 string enc = VirtualSiInterface.IStratComms.GetEncoderTag(encoderId);
                 EncoderLightsBitfield encLights = EncoderLights[encoderId];
-                if (encLights.centre != CapturedEncoderLights[encoderId].centre)
+                EncoderLightsBitfield captured;
+                CapturedEncoderLights.TryGetValue(encoderId, out captured);
+                if (encLights.centre != captured.centre)
                 {
                     tests.Add("IsEncoderLight " + enc + " Centre " + encLights.centre);
                 }
-                if (encLights.ON != CapturedEncoderLights[encoderId].ON)
+                if (encLights.ON != captured.ON)
                 {
                     tests.Add("IsEncoderLight " + enc + " ON " + encLights.ON);
                 }
-                if (encLights.PRE != CapturedEncoderLights[encoderId].PRE)
+                if (encLights.PRE != captured.PRE)
                 {
                     tests.Add("IsEncoderLight " + enc + " PRE " + encLights.PRE);
                 }
-                if (encLights.zerodB != CapturedEncoderLights[encoderId].zerodB)
+                if (encLights.zerodB != captured.zerodB)
                 {
                     tests.Add("IsEncoderLight " + enc + " ZerodB " + encLights.zerodB);
                 }
