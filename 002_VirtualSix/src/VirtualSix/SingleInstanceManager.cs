@@ -78,7 +78,10 @@ namespace VirtualSix
                 // FastExit is set before shutting down with exit code 1, and returning false keeps
                 // the framework from calling OnRun.
                 VirtualSiInterface.FastExit = true;
-                Application.Current.Shutdown(1);
+                if (Application.Current != null)
+                    Application.Current.Shutdown(1);
+                else
+                    Environment.ExitCode = 1;
                 return false;
             }
 
