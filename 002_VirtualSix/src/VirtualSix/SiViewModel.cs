@@ -144,7 +144,7 @@ namespace VirtualSix
         public override List<string> BuildTestsForChangedEncoderLights()
         {
             List<string> tests = new List<string>();
-            for (int i = 0; i <= VirtualSiInterface.IStratComms.EncoderCount; i++)
+            for (int i = 0; i < VirtualSiInterface.IStratComms.EncoderCount; i++)
             {
                 WriteEncoderLightsTest(i, ref tests);
             }

@@ -419,7 +419,7 @@ namespace VirtualSix
 		{
 			get
 			{
-				return CentreUpperIndexLast;
+				return CentreUpperIndexLast + 1;
 			}
 		}
 
