@@ -36,7 +36,7 @@ namespace Microsoft.WindowsAPICodePack.Dialogs
         Cancel
     }
 
-    public class TaskDialog
+    public class TaskDialog : IDisposable
     {
         public string Caption { get; set; }
 
@@ -133,6 +133,13 @@ namespace Microsoft.WindowsAPICodePack.Dialogs
             dialog.Content = content;
             dialog.ShowDialog();
             return result;
+        }
+
+        /// <summary>
+        ///   Nothing to release here: the stand-in's window is closed before Show returns.
+        /// </summary>
+        public void Dispose()
+        {
         }
     }
 }

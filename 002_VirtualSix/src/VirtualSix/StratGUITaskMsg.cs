@@ -49,6 +49,7 @@ namespace VirtualSix
             }
 
             TaskDialogResult result = taskDialog.Show();
+            taskDialog.Dispose();
 
             switch (result)
             {
