@@ -198,7 +198,7 @@ namespace VirtualSix
                         case ETestCaseVerb.IsLed:
                         case ETestCaseVerb.IsGlow:
                             {
-                                string text4 = testCaseLineArray[2].ToUpper();
+                                string text4 = testCaseLineArray[2].ToUpperInvariant();
                                 string text5 = text4;
                                 switch (text5)
                                 {
@@ -306,7 +306,7 @@ namespace VirtualSix
                         bMatched = true;
                         matchedCount++;
                         iValidOnly = item.Type;
-                        if (searchString == item.Raw)
+                        if (string.Equals(searchString, item.Raw, System.StringComparison.OrdinalIgnoreCase))
                             return iValidOnly;
                     }
                 }
