@@ -47,8 +47,8 @@ namespace VirtualSix {
 		public static void ThreadRunTestCase(object testObject) {
 			TestHarnessDelayMS = GetTestHarnessDelay(DefaultTestHarnessDelayMS);
 			DisplayTrace("");
-			TestCaseTreeNode testCaseTreeNode = (TestCaseTreeNode)testObject;
-			Queue<TestCaseStatement> testCase = testCaseTreeNode.TestCase;
+			TestCaseTreeNode testCaseTreeNode = testObject as TestCaseTreeNode;
+			Queue<TestCaseStatement> testCase = testCaseTreeNode != null ? testCaseTreeNode.TestCase : (Queue<TestCaseStatement>)testObject;
 			bool testCasePassed = true;
 			foreach (TestCaseStatement statement in testCase) {
 				if (TestHarnessWindow.ThreadStopRequest) {
@@ -109,11 +109,13 @@ namespace VirtualSix {
 					break;
 				}
 			}
-			VirtualSiInterface.TestHarnessWindow.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(() => {
-				testCaseTreeNode.TestCasePassed = testCasePassed;
-				VirtualSiInterface.TestHarnessWindow.TestResult(testCaseTreeNode);
-				SetTestCaseTreeNodeResult(testCaseTreeNode, testCasePassed);
-			}));
+			if (testCaseTreeNode != null) {
+				VirtualSiInterface.TestHarnessWindow.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(() => {
+					testCaseTreeNode.TestCasePassed = testCasePassed;
+					VirtualSiInterface.TestHarnessWindow.TestResult(testCaseTreeNode);
+					SetTestCaseTreeNodeResult(testCaseTreeNode, testCasePassed);
+				}));
+			}
 			DisplayTrace("...test case end");
 		}
 
@@ -139,8 +141,9 @@ namespace VirtualSix {
 		static int GetTestHarnessDelay(int defaultDelayMS) {
 			int delayMS = defaultDelayMS;
 			try {
-				RegistryKey key = Registry.CurrentUser.OpenSubKey("Software\\Talvitra Pro\\Pellenor\\VirtualSi");
-				delayMS = (int)key.GetValue("TestHarnessDelay", defaultDelayMS);
+				using (RegistryKey key = Registry.CurrentUser.OpenSubKey("Software\\Talvitra Pro\\Pellenor\\VirtualSi")) {
+					delayMS = (int)key.GetValue("TestHarnessDelay", defaultDelayMS);
+				}
 			} catch (Exception) {
 			}
 			return delayMS;
