@@ -154,7 +154,7 @@ namespace VirtualSix
         {
             if (System.Windows.Application.Current.Properties[@"VirtualSiType"] != null)
             {
-                string virtualSiType = System.Windows.Application.Current.Properties[@"VirtualSiType"].ToString().ToUpper(CultureInfo.CurrentCulture);
+                string virtualSiType = System.Windows.Application.Current.Properties[@"VirtualSiType"].ToString().ToUpper(CultureInfo.InvariantCulture);
 
                 ConsoleType = ConvertConsoleTypeStringToEnum(virtualSiType);
             }
