@@ -104,7 +104,7 @@ namespace VirtualSix
                 IStratComms.connByteExObjToFunc(IStratComms.SwitchTags[i], SetFollowFxSwButtonColour);
             }
 
-            for (int i = 0; i <= 29; i++)
+            for (int i = 0; i < FaderStripCount; i++)
             {
                 IStratComms.connWordExObjToFunc(IStratComms.FaderTags[i], SetFaderValue);
                 IStratComms.connByteExObjToFunc(IStratComms.FaderTags[i], SetFaderGlowColour);
