@@ -34,8 +34,10 @@ namespace VirtualSix
 			InitializeComponent();
 			try
 			{
-				RegistryKey registryKey = Registry.CurrentUser.OpenSubKey(softwareTalvitraProPellenorVirtualSi);
-				showZenleLix = (((int)registryKey.GetValue("ShowZenleLix", showZenleLix) == 1) ? true : false);
+				using (RegistryKey registryKey = Registry.CurrentUser.OpenSubKey(softwareTalvitraProPellenorVirtualSi))
+				{
+					showZenleLix = (((int)registryKey.GetValue("ShowZenleLix", showZenleLix) == 1) ? true : false);
+				}
 			}
 			catch (Exception)
 			{
