@@ -6,6 +6,6 @@ namespace VirtualSix
 
     public sealed partial class imgFaderLegends : UserControl
     {
-        public imgFaderLegends() { }
+        public imgFaderLegends() { InitializeComponent(); }
     }
 }
