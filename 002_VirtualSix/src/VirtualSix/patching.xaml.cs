@@ -800,8 +800,8 @@ namespace VirtualSix
 
         /// <summary>
         /// Output direction for a grid column: the module and the 1-based column give the physical
-        /// destination. Analog A to C are bus outputs. Analog D is split by column into matrix, LCR
-        /// and monitor ranges, and any other column there is invalid.
+        /// destination. Analog A, B and D are bus outputs. Analog C is split by column into matrix,
+        /// LCR and monitor ranges, and any other column there is invalid.
         /// </summary>
         public void destInfoFromModuleAndOffset(EPhysicalChannelModule module, int offset, out EDestFeedTypes destType, out int destChannel)
         {            
@@ -810,10 +810,10 @@ namespace VirtualSix
             {
                 case EPhysicalChannelModule.AnalogA:
                 case EPhysicalChannelModule.AnalogB:
-                case EPhysicalChannelModule.AnalogC:
+                case EPhysicalChannelModule.AnalogD:
                     destType = EDestFeedTypes.E_DEST_FEED_TYPE_ANALOGUE_BUS;
                     break;
-                case EPhysicalChannelModule.AnalogD:
+                case EPhysicalChannelModule.AnalogC:
                     // Columns are 1-based here: 1 up to VirtualConstants.MatrixMixes is matrix, 10
                     // to 12 is LCR, and 13 to 15 is monitor. A column that matches an earlier test
                     // is never checked against the later ones.
@@ -1087,8 +1087,8 @@ namespace VirtualSix
         }
 
         /// <summary>
-        /// Output direction for a grid row. Layers 0 and 1 are bus mixes. In layer 2, offsets below
-        /// VirtualConstants.MatrixMixes are matrix mixes, offsets from there up to 11 are main
+        /// Output direction for a grid row. Layers 0 and 1 are bus mixes. In layer 2, offsets from 1
+        /// up to VirtualConstants.MatrixMixes are matrix mixes, offsets above that up to 11 are main
         /// mixes, and anything else is invalid. Layer 3 is monitor mixes, and other layers give the
         /// invalid type and channel -1.
         /// </summary>
@@ -1102,11 +1102,11 @@ namespace VirtualSix
                     sourceType = ESourceFeedTypes.E_SOURCE_FEED_TYPE_BUS_MIX;
                     break;
                 case 2:
-                    if (offset >= 0 && offset < VirtualConstants.MatrixMixes)
+                    if (offset >= 1 && offset <= VirtualConstants.MatrixMixes)
                     {
                         sourceType = ESourceFeedTypes.E_SOURCE_FEED_TYPE_MATRIX_MIX;
                     }
-                    else if (offset >= VirtualConstants.MatrixMixes && offset <= 11)
+                    else if (offset > VirtualConstants.MatrixMixes && offset <= 11)
                     {
                         sourceType = ESourceFeedTypes.E_SOURCE_FEED_TYPE_MAIN_MIX;
                     }
@@ -1557,7 +1557,8 @@ namespace VirtualSix
 
         /// <summary>
         /// Follows the standard dispose pattern. With disposing true it removes the patch event,
-        /// patch block and channel count handlers from the static VirtualSiInterface events, which
+        /// patch block, config block and channel count handlers from the static VirtualSiInterface
+        /// events and unbinds the layer buttons and name boxes, which
         /// would otherwise keep the page reachable. The disposed flag makes repeated calls do
         /// nothing.
         /// </summary>
@@ -1571,6 +1572,12 @@ namespace VirtualSix
                     VirtualSiInterface.EventPatchEventChanged -= vsiInterface_eventPatchEventChanged;
                     VirtualSiInterface.EventPatchEventBlockChanged -= vsiInterface_eventPatchEventBlockChanged;
                     VirtualSiInterface.EventChannelCountsChanged -= vsiInterface_eventChannelCountsChanged;
+                    VirtualSiInterface.EventPatchConfigBlockChanged -= vsiInterface_eventPatchConfigBlockChanged;
+                    if (patchingLoaded)
+                    {
+                        disconnectProChannelLayerButtons();
+                        disconnectProChannelTextBoxes();
+                    }
                     timerRefresh = null;
                 }
 
