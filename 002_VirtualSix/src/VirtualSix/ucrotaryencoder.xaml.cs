@@ -33,6 +33,8 @@ namespace VirtualSix {
         
         private bool mouseDown;
         
+        private bool switchDown;
+        
         private Point mouseStart;
         
         private int movedX;
@@ -175,6 +177,7 @@ namespace VirtualSix {
             if ((e.LeftButton == MouseButtonState.Pressed)) {
                 if (Keyboard.IsKeyDown(Key.LeftCtrl)) {
                      VirtualSiInterface.SwitchMessage(this, new VCommon.SwitchMessageEventArgs(true));
+                     this.switchDown = true;
                 }
                 else {
                     this.CaptureMouse();
@@ -198,8 +201,9 @@ namespace VirtualSix {
         }
         
         private void EncoderMouseUp(object sender, MouseButtonEventArgs e) {
-            if (Keyboard.IsKeyDown(Key.LeftCtrl)) {
+            if (this.switchDown) {
                  VirtualSiInterface.SwitchMessage(this, new VCommon.SwitchMessageEventArgs(false));
+                 this.switchDown = false;
             }
             this.ReleaseMouseCapture();
             this.mouseDown = false;
