@@ -50,185 +50,179 @@ namespace VirtualSix
 
         static TestCaseStatementParser()
         {
-            List<SOLedSubObjNames> list1 = new List<SOLedSubObjNames>();
-            list1.Add(new SOLedSubObjNames { Type = OLedSubObjType.LINE1, Raw = "Line1" });
-            list1.Add(new SOLedSubObjNames { Type = OLedSubObjType.LINE2, Raw = "Line2" });
-            list1.Add(new SOLedSubObjNames { Type = OLedSubObjType.LINE3, Raw = "Line3" });
-            list1.Add(new SOLedSubObjNames { Type = OLedSubObjType.LINE4, Raw = "Line4" });
-            list1.Add(new SOLedSubObjNames { Type = OLedSubObjType.LINE5, Raw = "Line5" });
-            list1.Add(new SOLedSubObjNames { Type = OLedSubObjType.LINE6, Raw = "Line6" });
-            list1.Add(new SOLedSubObjNames { Type = OLedSubObjType.LINE7, Raw = "Line7" });
-            list1.Add(new SOLedSubObjNames { Type = OLedSubObjType.LINE8, Raw = "Line8" });
-            list1.Add(new SOLedSubObjNames { Type = OLedSubObjType.LINE9, Raw = "Line9" });
-            list1.Add(new SOLedSubObjNames { Type = OLedSubObjType.LINE10, Raw = "Line10" });
-            list1.Add(new SOLedSubObjNames { Type = OLedSubObjType.LINE11, Raw = "Line11" });
-            list1.Add(new SOLedSubObjNames { Type = OLedSubObjType.LINE12, Raw = "Line12" });
-            list1.Add(new SOLedSubObjNames { Type = OLedSubObjType.VCA1, Raw = "VCA1" });
-            list1.Add(new SOLedSubObjNames { Type = OLedSubObjType.VCA2, Raw = "VCA2" });
-            list1.Add(new SOLedSubObjNames { Type = OLedSubObjType.VCA3, Raw = "VCA3" });
-            list1.Add(new SOLedSubObjNames { Type = OLedSubObjType.VCA4, Raw = "VCA4" });
-            list1.Add(new SOLedSubObjNames { Type = OLedSubObjType.VCA5, Raw = "VCA5" });
-            list1.Add(new SOLedSubObjNames { Type = OLedSubObjType.VCA6, Raw = "VCA6" });
-            list1.Add(new SOLedSubObjNames { Type = OLedSubObjType.VCA7, Raw = "VCA7" });
-            list1.Add(new SOLedSubObjNames { Type = OLedSubObjType.VCA8, Raw = "VCA8" });
-            list1.Add(new SOLedSubObjNames { Type = OLedSubObjType.VCA9, Raw = "VCA9" });
-            list1.Add(new SOLedSubObjNames { Type = OLedSubObjType.VCA10, Raw = "VCA10" });
-            list1.Add(new SOLedSubObjNames { Type = OLedSubObjType.VCA11, Raw = "VCA11" });
-            list1.Add(new SOLedSubObjNames { Type = OLedSubObjType.VCA12, Raw = "VCA12" });
-            list1.Add(new SOLedSubObjNames { Type = OLedSubObjType.BUS, Raw = TestCaseOledCompBUS });
-            list1.Add(new SOLedSubObjNames { Type = OLedSubObjType.C, Raw = TestCaseOledCompC });
-            list1.Add(new SOLedSubObjNames { Type = OLedSubObjType.COMP, Raw = "COMP" });
-            list1.Add(new SOLedSubObjNames { Type = OLedSubObjType.DELAY, Raw = "DELAY" });
-            list1.Add(new SOLedSubObjNames { Type = OLedSubObjType.EQ, Raw = TestCaseOledCompEQ });
-            list1.Add(new SOLedSubObjNames { Type = OLedSubObjType.FILTER, Raw = "FILTER" });
-            list1.Add(new SOLedSubObjNames { Type = OLedSubObjType.GATE, Raw = "GATE" });
-            list1.Add(new SOLedSubObjNames { Type = OLedSubObjType.INSERT, Raw = "INSERT" });
-            list1.Add(new SOLedSubObjNames { Type = OLedSubObjType.LCR, Raw = TestCaseOledCompLCR });
-            list1.Add(new SOLedSubObjNames { Type = OLedSubObjType.LR, Raw = TestCaseOledCompLR });
-            list1.Add(new SOLedSubObjNames { Type = OLedSubObjType.LRC, Raw = TestCaseOledCompLRC });
-            list1.Add(new SOLedSubObjNames { Type = OLedSubObjType.PHASE, Raw = "PHASE" });
-            list1.Add(new SOLedSubObjNames { Type = OLedSubObjType.V48, Raw = TestCaseOledCompV48 });
-            TestCaseStatementParser.oLedSubObjNamesArray = list1;
-            List<SVerbs> list2 = new List<SVerbs>();
-            list2.Add(new SVerbs { Verb = ETestCaseVerb.Click, Raw = "Click" });
-            list2.Add(new SVerbs { Verb = ETestCaseVerb.Comment, Raw = "//" });
-            list2.Add(new SVerbs { Verb = ETestCaseVerb.Else, Raw = "Else" });
-            list2.Add(new SVerbs { Verb = ETestCaseVerb.End, Raw = "EndIf" });
-            list2.Add(new SVerbs { Verb = ETestCaseVerb.If, Raw = "If" });
-            list2.Add(new SVerbs { Verb = ETestCaseVerb.IsBrightEncoderSegment, Raw = "IsBrightEncoderSegment" });
-            list2.Add(new SVerbs { Verb = ETestCaseVerb.IsDarkEncoderSegment, Raw = "IsDarkEncoderSegment" });
-            list2.Add(new SVerbs { Verb = ETestCaseVerb.IsEncoderLight, Raw = "IsEncoderLight" });
-            list2.Add(new SVerbs { Verb = ETestCaseVerb.IsFader, Raw = "IsFader" });
-            list2.Add(new SVerbs { Verb = ETestCaseVerb.IsGlow, Raw = "IsGlow" });
-            list2.Add(new SVerbs { Verb = ETestCaseVerb.IsLed, Raw = "IsLed" });
-            list2.Add(new SVerbs { Verb = ETestCaseVerb.IsOLed, Raw = "IsOLed" });
-            list2.Add(new SVerbs { Verb = ETestCaseVerb.PressAndHold, Raw = "PressAndHold" });
-            list2.Add(new SVerbs { Verb = ETestCaseVerb.Release, Raw = "Release" });
-            list2.Add(new SVerbs { Verb = ETestCaseVerb.Rotate, Raw = "Rotate" });
-            list2.Add(new SVerbs { Verb = ETestCaseVerb.Slide, Raw = "Slide" });
-            list2.Add(new SVerbs { Verb = ETestCaseVerb.Wait, Raw = "Wait" });
-            TestCaseStatementParser.verbArray = list2;
+            List<SOLedSubObjNames> oLedSubObjNames = new List<SOLedSubObjNames>();
+            oLedSubObjNames.Add(new SOLedSubObjNames { Type = OLedSubObjType.LINE1, Raw = "Line1" });
+            oLedSubObjNames.Add(new SOLedSubObjNames { Type = OLedSubObjType.LINE2, Raw = "Line2" });
+            oLedSubObjNames.Add(new SOLedSubObjNames { Type = OLedSubObjType.LINE3, Raw = "Line3" });
+            oLedSubObjNames.Add(new SOLedSubObjNames { Type = OLedSubObjType.LINE4, Raw = "Line4" });
+            oLedSubObjNames.Add(new SOLedSubObjNames { Type = OLedSubObjType.LINE5, Raw = "Line5" });
+            oLedSubObjNames.Add(new SOLedSubObjNames { Type = OLedSubObjType.LINE6, Raw = "Line6" });
+            oLedSubObjNames.Add(new SOLedSubObjNames { Type = OLedSubObjType.LINE7, Raw = "Line7" });
+            oLedSubObjNames.Add(new SOLedSubObjNames { Type = OLedSubObjType.LINE8, Raw = "Line8" });
+            oLedSubObjNames.Add(new SOLedSubObjNames { Type = OLedSubObjType.LINE9, Raw = "Line9" });
+            oLedSubObjNames.Add(new SOLedSubObjNames { Type = OLedSubObjType.LINE10, Raw = "Line10" });
+            oLedSubObjNames.Add(new SOLedSubObjNames { Type = OLedSubObjType.LINE11, Raw = "Line11" });
+            oLedSubObjNames.Add(new SOLedSubObjNames { Type = OLedSubObjType.LINE12, Raw = "Line12" });
+            oLedSubObjNames.Add(new SOLedSubObjNames { Type = OLedSubObjType.VCA1, Raw = "VCA1" });
+            oLedSubObjNames.Add(new SOLedSubObjNames { Type = OLedSubObjType.VCA2, Raw = "VCA2" });
+            oLedSubObjNames.Add(new SOLedSubObjNames { Type = OLedSubObjType.VCA3, Raw = "VCA3" });
+            oLedSubObjNames.Add(new SOLedSubObjNames { Type = OLedSubObjType.VCA4, Raw = "VCA4" });
+            oLedSubObjNames.Add(new SOLedSubObjNames { Type = OLedSubObjType.VCA5, Raw = "VCA5" });
+            oLedSubObjNames.Add(new SOLedSubObjNames { Type = OLedSubObjType.VCA6, Raw = "VCA6" });
+            oLedSubObjNames.Add(new SOLedSubObjNames { Type = OLedSubObjType.VCA7, Raw = "VCA7" });
+            oLedSubObjNames.Add(new SOLedSubObjNames { Type = OLedSubObjType.VCA8, Raw = "VCA8" });
+            oLedSubObjNames.Add(new SOLedSubObjNames { Type = OLedSubObjType.VCA9, Raw = "VCA9" });
+            oLedSubObjNames.Add(new SOLedSubObjNames { Type = OLedSubObjType.VCA10, Raw = "VCA10" });
+            oLedSubObjNames.Add(new SOLedSubObjNames { Type = OLedSubObjType.VCA11, Raw = "VCA11" });
+            oLedSubObjNames.Add(new SOLedSubObjNames { Type = OLedSubObjType.VCA12, Raw = "VCA12" });
+            oLedSubObjNames.Add(new SOLedSubObjNames { Type = OLedSubObjType.BUS, Raw = TestCaseOledCompBUS });
+            oLedSubObjNames.Add(new SOLedSubObjNames { Type = OLedSubObjType.C, Raw = TestCaseOledCompC });
+            oLedSubObjNames.Add(new SOLedSubObjNames { Type = OLedSubObjType.COMP, Raw = "COMP" });
+            oLedSubObjNames.Add(new SOLedSubObjNames { Type = OLedSubObjType.DELAY, Raw = "DELAY" });
+            oLedSubObjNames.Add(new SOLedSubObjNames { Type = OLedSubObjType.EQ, Raw = TestCaseOledCompEQ });
+            oLedSubObjNames.Add(new SOLedSubObjNames { Type = OLedSubObjType.FILTER, Raw = "FILTER" });
+            oLedSubObjNames.Add(new SOLedSubObjNames { Type = OLedSubObjType.GATE, Raw = "GATE" });
+            oLedSubObjNames.Add(new SOLedSubObjNames { Type = OLedSubObjType.INSERT, Raw = "INSERT" });
+            oLedSubObjNames.Add(new SOLedSubObjNames { Type = OLedSubObjType.LCR, Raw = TestCaseOledCompLCR });
+            oLedSubObjNames.Add(new SOLedSubObjNames { Type = OLedSubObjType.LR, Raw = TestCaseOledCompLR });
+            oLedSubObjNames.Add(new SOLedSubObjNames { Type = OLedSubObjType.LRC, Raw = TestCaseOledCompLRC });
+            oLedSubObjNames.Add(new SOLedSubObjNames { Type = OLedSubObjType.PHASE, Raw = "PHASE" });
+            oLedSubObjNames.Add(new SOLedSubObjNames { Type = OLedSubObjType.V48, Raw = TestCaseOledCompV48 });
+            TestCaseStatementParser.oLedSubObjNamesArray = oLedSubObjNames;
+            List<SVerbs> verbs = new List<SVerbs>();
+            verbs.Add(new SVerbs { Verb = ETestCaseVerb.Click, Raw = "Click" });
+            verbs.Add(new SVerbs { Verb = ETestCaseVerb.Comment, Raw = "//" });
+            verbs.Add(new SVerbs { Verb = ETestCaseVerb.Else, Raw = "Else" });
+            verbs.Add(new SVerbs { Verb = ETestCaseVerb.End, Raw = "EndIf" });
+            verbs.Add(new SVerbs { Verb = ETestCaseVerb.If, Raw = "If" });
+            verbs.Add(new SVerbs { Verb = ETestCaseVerb.IsBrightEncoderSegment, Raw = "IsBrightEncoderSegment" });
+            verbs.Add(new SVerbs { Verb = ETestCaseVerb.IsDarkEncoderSegment, Raw = "IsDarkEncoderSegment" });
+            verbs.Add(new SVerbs { Verb = ETestCaseVerb.IsEncoderLight, Raw = "IsEncoderLight" });
+            verbs.Add(new SVerbs { Verb = ETestCaseVerb.IsFader, Raw = "IsFader" });
+            verbs.Add(new SVerbs { Verb = ETestCaseVerb.IsGlow, Raw = "IsGlow" });
+            verbs.Add(new SVerbs { Verb = ETestCaseVerb.IsLed, Raw = "IsLed" });
+            verbs.Add(new SVerbs { Verb = ETestCaseVerb.IsOLed, Raw = "IsOLed" });
+            verbs.Add(new SVerbs { Verb = ETestCaseVerb.PressAndHold, Raw = "PressAndHold" });
+            verbs.Add(new SVerbs { Verb = ETestCaseVerb.Release, Raw = "Release" });
+            verbs.Add(new SVerbs { Verb = ETestCaseVerb.Rotate, Raw = "Rotate" });
+            verbs.Add(new SVerbs { Verb = ETestCaseVerb.Slide, Raw = "Slide" });
+            verbs.Add(new SVerbs { Verb = ETestCaseVerb.Wait, Raw = "Wait" });
+            TestCaseStatementParser.verbArray = verbs;
         }
 
         public static TestCaseStatement Parse(List<string> testCaseLineArray)
         {
-            TestCaseStatement statement1 = new TestCaseStatement();
-            statement1.Action = ParseVerb(testCaseLineArray[0]);
-            if (statement1.Action == ETestCaseVerb.invalid)
-                return statement1;
+            TestCaseStatement statement = new TestCaseStatement();
+            statement.Action = ParseVerb(testCaseLineArray[0]);
+            if (statement.Action == ETestCaseVerb.invalid)
+                return statement;
 
             if (testCaseLineArray.Count > 1)
             {
-                statement1.ObjectName = testCaseLineArray[1];
-                char[] chArray1 = new char[] { ' ', '\t', '"' };
-                statement1.ObjectName = statement1.ObjectName.Trim(chArray1);
-                statement1.ObjectName = statement1.ObjectName.Replace("/", "\\");
-                statement1.ObjectName = statement1.ObjectName.Replace("\\\\", "\\");
-                string text1 = statement1.ObjectName;
-                switch (statement1.Action)
+                statement.ObjectName = testCaseLineArray[1];
+                char[] trimChars = new char[] { ' ', '\t', '"' };
+                statement.ObjectName = statement.ObjectName.Trim(trimChars);
+                statement.ObjectName = statement.ObjectName.Replace("/", "\\");
+                statement.ObjectName = statement.ObjectName.Replace("\\\\", "\\");
+                switch (statement.Action)
                 {
                     case ETestCaseVerb.Comment:
-                        return statement1;
+                        return statement;
                     case ETestCaseVerb.Slide:
                     case ETestCaseVerb.IsFader:
                     case ETestCaseVerb.IsGlow:
-                        statement1.ObjectId = VirtualSiInterface.IStratComms.GetFaderTagId(text1);
+                        statement.ObjectId = VirtualSiInterface.IStratComms.GetFaderTagId(statement.ObjectName);
                         break;
                     case ETestCaseVerb.Click:
                     case ETestCaseVerb.PressAndHold:
                     case ETestCaseVerb.Release:
-			statement1.ObjectId = VirtualSiInterface.IStratComms.SwitchTags.Where(t => t.Value == statement1.ObjectName).Select(t => t.Key).First();
+			statement.ObjectId = VirtualSiInterface.IStratComms.SwitchTags.Where(t => t.Value == statement.ObjectName).Select(t => t.Key).First();
                         break;
                     case ETestCaseVerb.IsLed:
-                        statement1.ObjectId = VirtualSiInterface.IStratComms.GetLedTagId(text1);
+                        statement.ObjectId = VirtualSiInterface.IStratComms.GetLedTagId(statement.ObjectName);
                         break;
                     case ETestCaseVerb.IsOLed:
-                        statement1.ObjectId = VirtualSiInterface.IStratComms.GetOledTagId(text1);
+                        statement.ObjectId = VirtualSiInterface.IStratComms.GetOledTagId(statement.ObjectName);
                         break;
                     case ETestCaseVerb.Rotate:
-						statement1.ObjectId = VirtualSiInterface.IStratComms.EncoderTags.Where(t => t.Value == statement1.ObjectName).Select(t => t.Key).First();
+						statement.ObjectId = VirtualSiInterface.IStratComms.EncoderTags.Where(t => t.Value == statement.ObjectName).Select(t => t.Key).First();
                         break;
                     case ETestCaseVerb.IsBrightEncoderSegment:
                     case ETestCaseVerb.IsDarkEncoderSegment:
                     case ETestCaseVerb.IsEncoderLight:
-                        statement1.ObjectId = VirtualSiInterface.IStratComms.GetEncoderTagId(text1);
+                        statement.ObjectId = VirtualSiInterface.IStratComms.GetEncoderTagId(statement.ObjectName);
                         break;
                     case ETestCaseVerb.Wait:
-                        statement1.Val = System.Convert.ToInt32(testCaseLineArray[1]);
+                        statement.Val = System.Convert.ToInt32(testCaseLineArray[1]);
                         break;
                 }
                 if (testCaseLineArray.Count > 2)
                 {
-                    string text2 = null;
-                    switch (statement1.Action)
+                    switch (statement.Action)
                     {
                         case ETestCaseVerb.IsOLed:
-                            statement1.OLedSubObjType = ParseOLedSubObj(testCaseLineArray[2]);
+                            statement.OLedSubObjType = ParseOLedSubObj(testCaseLineArray[2]);
                             break;
                         case ETestCaseVerb.IsEncoderLight:
                             {
-                                text2 = testCaseLineArray[2].Substring(0, 2).ToUpper();
-                                string text3 = text2;
-                                switch (text3)
+                                switch (testCaseLineArray[2].Substring(0, 2).ToUpper())
                                 {
                                     case TestCaseSubObjCentre:
-                                        statement1.EncoderLightType = EncoderLightType.centre;
+                                        statement.EncoderLightType = EncoderLightType.centre;
                                         break;
                                     case TestCaseSubObjON:
-                                        statement1.EncoderLightType = EncoderLightType.ON;
+                                        statement.EncoderLightType = EncoderLightType.ON;
                                         break;
                                     case TestCaseSubObjPRE:
-                                        statement1.EncoderLightType = EncoderLightType.PRE;
+                                        statement.EncoderLightType = EncoderLightType.PRE;
                                         break;
                                     case TestCaseSubObjZerodB:
-                                        statement1.EncoderLightType = EncoderLightType.zerodB;
+                                        statement.EncoderLightType = EncoderLightType.zerodB;
                                         break;
                                 }
                                 break;
                             }
                         case ETestCaseVerb.IsBrightEncoderSegment:
                         case ETestCaseVerb.IsDarkEncoderSegment:
-                            statement1.Val = System.Convert.ToInt32(testCaseLineArray[2]) - 1;
+                            statement.Val = System.Convert.ToInt32(testCaseLineArray[2]) - 1;
                             break;
                         case ETestCaseVerb.Slide:
                         case ETestCaseVerb.Rotate:
                         case ETestCaseVerb.IsFader:
-                            statement1.Val = System.Convert.ToInt32(testCaseLineArray[2]);
+                            statement.Val = System.Convert.ToInt32(testCaseLineArray[2]);
                             break;
                         case ETestCaseVerb.IsLed:
                         case ETestCaseVerb.IsGlow:
                             {
-                                string text4 = testCaseLineArray[2].ToUpperInvariant();
-                                string text5 = text4;
-                                switch (text5)
+                                switch (testCaseLineArray[2].ToUpperInvariant())
                                 {
                                     case "OFF":
-                                        statement1.Val = 0;
+                                        statement.Val = (int)MHxD.eLedColours.TRI_SW_COLOUR_OFF;
                                         break;
                                     case "RED":
-                                        statement1.Val = 1;
+                                        statement.Val = (int)MHxD.eLedColours.TRI_SW_COLOUR_RED;
                                         break;
                                     case "GREEN":
-                                        statement1.Val = 2;
+                                        statement.Val = (int)MHxD.eLedColours.TRI_SW_COLOUR_GREEN;
                                         break;
                                     case "BLUE":
-                                        statement1.Val = 3;
+                                        statement.Val = (int)MHxD.eLedColours.TRI_SW_COLOUR_BLUE;
                                         break;
                                     case "YELLOW":
-                                        statement1.Val = 4;
+                                        statement.Val = (int)MHxD.eLedColours.TRI_SW_COLOUR_YELLOW;
                                         break;
                                     case "ORANGE":
-                                        statement1.Val = 5;
+                                        statement.Val = (int)MHxD.eLedColours.TRI_SW_COLOUR_ORANGE;
                                         break;
                                     case "MAGENTA":
                                     case "PURPLE":
-                                        statement1.Val = 6;
+                                        statement.Val = (int)MHxD.eLedColours.TRI_SW_COLOUR_PURPLE;
                                         break;
                                     case "WHITE":
-                                        statement1.Val = 7;
+                                        statement.Val = (int)MHxD.eLedColours.TRI_SW_COLOUR_WHITE;
                                         break;
                                     case "CYAN":
-                                        statement1.Val = 8;
+                                        statement.Val = (int)MHxD.eLedColours.TRI_SW_COLOUR_LT_CYAN;
                                         break;
                                 }
                                 break;
@@ -236,52 +230,51 @@ namespace VirtualSix
                     }
                     if (testCaseLineArray.Count > 3)
                     {
-                        switch (statement1.Action)
+                        switch (statement.Action)
                         {
                             case ETestCaseVerb.If:
                                 {
-                                    string text6 = testCaseLineArray[3];
-                                    switch (text6)
+                                    switch (testCaseLineArray[3])
                                     {                                        
                                         case "Si1":
-                                            statement1.ConditionalResult = VirtualSiInterface.ConsoleType == MHxD.eConsoleTypes.MHXD_TYPE_1;
+                                            statement.ConditionalResult = VirtualSiInterface.ConsoleType == MHxD.eConsoleTypes.MHXD_TYPE_1;
 											break;
 											case "Si2":
-                                            statement1.ConditionalResult = VirtualSiInterface.ConsoleType == MHxD.eConsoleTypes.MHXD_TYPE_2;
+                                            statement.ConditionalResult = VirtualSiInterface.ConsoleType == MHxD.eConsoleTypes.MHXD_TYPE_2;
 											break;
 										case "Si3":
-											statement1.ConditionalResult = VirtualSiInterface.ConsoleType == MHxD.eConsoleTypes.MHXD_TYPE_3;
+											statement.ConditionalResult = VirtualSiInterface.ConsoleType == MHxD.eConsoleTypes.MHXD_TYPE_3;
 											break;
 										case "ZenleLix16":
-											statement1.ConditionalResult = VirtualSiInterface.ConsoleType == MHxD.eConsoleTypes.E_CONSOLE_TYPE_ZENLELIX_16_FADER;
+											statement.ConditionalResult = VirtualSiInterface.ConsoleType == MHxD.eConsoleTypes.E_CONSOLE_TYPE_ZENLELIX_16_FADER;
 											break;
 										case "ZenleLix24":
-											statement1.ConditionalResult = VirtualSiInterface.ConsoleType == MHxD.eConsoleTypes.E_CONSOLE_TYPE_ZENLELIX_24_FADER;
+											statement.ConditionalResult = VirtualSiInterface.ConsoleType == MHxD.eConsoleTypes.E_CONSOLE_TYPE_ZENLELIX_24_FADER;
 											break;
 										case "ZenleLix32":
-											statement1.ConditionalResult = VirtualSiInterface.ConsoleType == MHxD.eConsoleTypes.E_CONSOLE_TYPE_ZENLELIX_32_FADER;
+											statement.ConditionalResult = VirtualSiInterface.ConsoleType == MHxD.eConsoleTypes.E_CONSOLE_TYPE_ZENLELIX_32_FADER;
 											break;
 									}
                                     break;
                                 }
                             case ETestCaseVerb.IsOLed:
-                                if ((statement1.OLedSubObjType >= OLedSubObjType.LINE1) && (statement1.OLedSubObjType <= OLedSubObjType.LINE12))
+                                if ((statement.OLedSubObjType >= OLedSubObjType.LINE1) && (statement.OLedSubObjType <= OLedSubObjType.LINE12))
                                 {
-                                    statement1.SubObjText = testCaseLineArray[3];
+                                    statement.SubObjText = testCaseLineArray[3];
                                 }
                                 else
                                 {
-                                    statement1.Val = System.Convert.ToInt32(testCaseLineArray[3]);
+                                    statement.Val = System.Convert.ToInt32(testCaseLineArray[3]);
                                 }
                                 break;
                             case ETestCaseVerb.IsEncoderLight:
-                                statement1.Val = System.Convert.ToInt32(testCaseLineArray[3]);
+                                statement.Val = System.Convert.ToInt32(testCaseLineArray[3]);
                                 break;
                         }
                     }
                 }
             }
-            return statement1;
+            return statement;
         }
 
         private static OLedSubObjType ParseOLedSubObj(string searchString)
