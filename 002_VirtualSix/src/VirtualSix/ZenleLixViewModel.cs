@@ -14,7 +14,7 @@ namespace VirtualSix
         private int[] capturedFaderValue = new int[ VirtualConstants.ChannelCountZenleLix + 2];
         private Dictionary<int, long> encoderSegments = new Dictionary<int, long>();
         private int[] faderValue = new int[ VirtualConstants.ChannelCountZenleLix + 2];
-        private const int FaderOffset = 214;
+        private const int FaderOffset = (int)nsLedConfiguration.ELed.E_LED_FADER_GLOW_01;
         private const int FaderStripCount = 32;
         private eLedColours[] capturedFaderGlowColour = new eLedColours[VirtualConstants.ChannelCountZenleLix + 2];
         private eLedColours[] faderGlowColour = new eLedColours[VirtualConstants.ChannelCountZenleLix + 2];
@@ -110,11 +110,11 @@ namespace VirtualSix
                 IStratComms.connByteExObjToFunc(IStratComms.FaderTags[i], SetFaderGlowColour);
             }
 
-            for (int i = 41; i <= 65; i++) {
+            for (int i = (int)nsLedConfiguration.ELed.E_LED_FAT_CHANNEL_IN_GAIN; i <= (int)nsLedConfiguration.ELed.E_LED_FAT_CHANNEL_PAN; i++) {
                 IStratComms.connLongExObjToFunc(IStratComms.LedTags[i], SetEncoderSegments);
             }
 
-            for (int i = 184; i <= 213; i++)
+            for (int i = (int)nsLedConfiguration.ELed.E_LED_CHANNEL_ENCODER_01_LEDS; i <= (int)nsLedConfiguration.ELed.E_LED_CHANNEL_ENCODER_30_LEDS; i++)
             {
                 IStratComms.connLongExObjToFunc(IStratComms.LedTags[i], SetEncoderSegments);
             }
@@ -170,11 +170,11 @@ namespace VirtualSix
         public override List<string> BuildTestsForChangedEncoderSegments()
         {
             List<string> infoStringList = new List<string>();
-            for (nsLedConfiguration.ELed i = nsLedConfiguration.ELed.E_LED_FAT_CHANNEL_IN_GAIN; (int)i <= 65; i++)
+            for (nsLedConfiguration.ELed i = nsLedConfiguration.ELed.E_LED_FAT_CHANNEL_IN_GAIN; i <= nsLedConfiguration.ELed.E_LED_FAT_CHANNEL_PAN; i++)
             {
                 WriteEncoderTest((int)i, VirtualConstants.EncoderSegmentsZenleLix, ref infoStringList);
             }
-            for (nsLedConfiguration.ELed i = nsLedConfiguration.ELed.E_LED_CHANNEL_ENCODER_01_LEDS; (int)i <= 213; i++)
+            for (nsLedConfiguration.ELed i = nsLedConfiguration.ELed.E_LED_CHANNEL_ENCODER_01_LEDS; i <= nsLedConfiguration.ELed.E_LED_CHANNEL_ENCODER_30_LEDS; i++)
             {
                 WriteEncoderTest((int)i, VirtualConstants.EncoderSegmentsZenleLix, ref infoStringList);
             }
