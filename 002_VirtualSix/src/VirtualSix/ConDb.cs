@@ -105,7 +105,7 @@ namespace VirtualSix
       internal static extern DBErrcode GetMidiConfig(UInt32 nCueListId, UInt32 nCueId, ref bool rbProgChange, ref int rnProgNumber, ref bool rbOmniOn, ref int rnChannel);
 
 	    [DllImport("WinHCA.dll")]
-	    internal static extern DBErrcode GetHiQConfig(UInt32 nCueListId, UInt32 nCueId, ref bool bVenueRecall, ref int bVenueNumber);
+	    internal static extern DBErrcode GetHiQConfig(UInt32 nCueListId, UInt32 nCueId, ref bool bVenueRecall, ref int rnVenueNumber);
 
       [DllImport("WinHCA.dll")]
       internal static extern DBErrcode CreateCue(UInt32 nCuelistId, UInt32 nSnapshotId, UInt16 nNewCueIndex, string sNewCueName, ref UInt32 nNewCueId);
@@ -660,26 +660,26 @@ namespace VirtualSix
         return NativeMethods.GetCueIndex(nCuelistId, nCueId, ref rnIndex);
     }
 
-    public DBErrcode GetFirstCue(UInt32 nCuelistId, out UInt32 rnCueCount)
+    public DBErrcode GetFirstCue(UInt32 nCuelistId, out UInt32 rnCueId)
     {
-      rnCueCount = 0;
-      return NativeMethods.GetFirstCue(nCuelistId, ref rnCueCount);
+      rnCueId = 0;
+      return NativeMethods.GetFirstCue(nCuelistId, ref rnCueId);
     }
 
-    public DBErrcode GetNextCue(UInt32 nCuelistId, ref UInt32 rnCueCount)
+    public DBErrcode GetNextCue(UInt32 nCuelistId, ref UInt32 rnCueId)
     {
-      return NativeMethods.GetNextCue(nCuelistId, ref rnCueCount);
+      return NativeMethods.GetNextCue(nCuelistId, ref rnCueId);
     }
 
-    public DBErrcode GetSelectedCue(UInt32 nCuelistId, ref UInt32 rnCueCount)
+    public DBErrcode GetSelectedCue(UInt32 nCuelistId, ref UInt32 rnCueId)
     {
-      return NativeMethods.GetSelectedCue(nCuelistId, ref rnCueCount);
+      return NativeMethods.GetSelectedCue(nCuelistId, ref rnCueId);
     }
 
-    public DBErrcode GetActiveCue(UInt32 nCuelistId, out UInt32 rnCueCount)
+    public DBErrcode GetActiveCue(UInt32 nCuelistId, out UInt32 rnCueId)
     {
-      rnCueCount = 0;
-      return NativeMethods.GetActiveCue(nCuelistId, ref rnCueCount);
+      rnCueId = 0;
+      return NativeMethods.GetActiveCue(nCuelistId, ref rnCueId);
     }
 
     public DBErrcode GetCueMidiConfig(UInt32 nCueListId, UInt32 nCueId, ref bool rbProgChange, ref int rnProgNumber, ref bool rbOmniOn, ref int rnChannel)
@@ -687,9 +687,9 @@ namespace VirtualSix
       return NativeMethods.GetMidiConfig(nCueListId, nCueId, ref rbProgChange, ref rnProgNumber, ref rbOmniOn, ref rnChannel);
     }
 
-	  public DBErrcode GetCueHiQnetConfig(UInt32 nCueListId, UInt32 nCueId, ref bool bVenueRecall, ref int bVenueNumber)
+	  public DBErrcode GetCueHiQnetConfig(UInt32 nCueListId, UInt32 nCueId, ref bool bVenueRecall, ref int rnVenueNumber)
 	  {
-		  return NativeMethods.GetHiQConfig(nCueListId, nCueId, ref bVenueRecall, ref bVenueNumber);
+		  return NativeMethods.GetHiQConfig(nCueListId, nCueId, ref bVenueRecall, ref rnVenueNumber);
 	  }
 
     public DBErrcode GetCueName(UInt32 nCuelistId, UInt32 nCueId, ref String rsCueName)
