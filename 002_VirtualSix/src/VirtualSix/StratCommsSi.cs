@@ -304,7 +304,7 @@ namespace VirtualSix
 		{
 			get
 			{
-				return SwitchTags[443];
+				return SwitchTags[(int)ESiSwitch.E_SWITCH_AUTOSTORE];
 			}
 		}
 
@@ -315,7 +315,7 @@ namespace VirtualSix
 		{
 			get
 			{
-				return SwitchTags[445];
+				return SwitchTags[(int)ESiSwitch.E_SWITCH_AUTORECALL];
 			}
 		}
 
@@ -326,7 +326,7 @@ namespace VirtualSix
 		{
 			get
 			{
-				return SwitchTags[446];
+				return SwitchTags[(int)ESiSwitch.E_SWITCH_AUTONEXT];
 			}
 		}
 
@@ -337,7 +337,7 @@ namespace VirtualSix
 		{
 			get
 			{
-				return SwitchTags[418];
+				return SwitchTags[(int)ESiSwitch.E_SWITCH_APPLY];
 			}
 		}
 
@@ -348,7 +348,7 @@ namespace VirtualSix
 		{
 			get
 			{
-				return SwitchTags[417];
+				return SwitchTags[(int)ESiSwitch.E_SWITCH_BACK];
 			}
 		}
 
@@ -359,7 +359,7 @@ namespace VirtualSix
 		{
 			get
 			{
-				return SwitchTags[416];
+				return SwitchTags[(int)ESiSwitch.E_SWITCH_CUELIST];
 			}
 		}
 
@@ -370,7 +370,7 @@ namespace VirtualSix
 		{
 			get
 			{
-				return SwitchTags[415];
+				return SwitchTags[(int)ESiSwitch.E_SWITCH_MENU];
 			}
 		}
 
@@ -432,11 +432,10 @@ namespace VirtualSix
 		public bool GetActualEncoderSegmentValue(TestCaseStatement statement, int encoderLEDId)
 		{
 			ESiEncoder encoderId = (ESiEncoder)statement.ObjectId;
-			XSiViewModel siViewModel = (XSiViewModel)VirtualSiInterface.IStratComms.ViewModel;
+			XSiViewModel siViewModel = VirtualSiInterface.IStratComms.ViewModel;
 			long segmentValue = siViewModel.EncoderSegments[(int)encoderId];
 			int segmentMask = 1 << (encoderLEDId);
-			bool result = (segmentValue & segmentMask) != 0;
-			return result;
+			return (segmentValue & segmentMask) != 0;
 		}
 
 		/// <summary>
@@ -738,8 +737,7 @@ namespace VirtualSix
 		/// </returns>
 		public bool IsHcaClassValid(uint hcaClass)
 		{
-			// class 482 means Virtual Physical Device
-			return hcaClass == 482;
+			return hcaClass == (uint)MHxD.eHcaClass.DMHX_VIRTUAL_PHYSICAL_DEVICE;
 		}
 
 		/// <summary>
@@ -2090,7 +2088,7 @@ namespace VirtualSix
 				// A non zero block id carries OLED screen object values.
 				int objectId = index & ObjectIdMask;
 				string name = VirtualSiInterface.IStratComms.OLedTags[objectId];
-				XSiViewModel viewModel = (XSiViewModel)VirtualSiInterface.IStratComms.ViewModel;
+				XSiViewModel viewModel = VirtualSiInterface.IStratComms.ViewModel;
 				viewModel.SetOLedSubObjValue(objectId, data, index);
 				EventHandler<VCommon.ByteIndexEventArgs> messageReceived;
 				if (StratComms.ByteIndexEvents.TryGetValue(name, out messageReceived))
@@ -2251,7 +2249,7 @@ namespace VirtualSix
 				else
 				{
 					name = VirtualSiInterface.IStratComms.OLedTags[objectId];
-					XSiViewModel viewModel = (XSiViewModel)VirtualSiInterface.IStratComms.ViewModel;
+					XSiViewModel viewModel = VirtualSiInterface.IStratComms.ViewModel;
 					viewModel.SetOLedSubObjText(objectId, data, index);
 				}
 
@@ -2292,9 +2290,7 @@ namespace VirtualSix
 			{
 				string name = null;
 				uint objectId = index & ObjectIdMask;
-				MHxD.eHcaClass hcaEnum = (MHxD.eHcaClass)hcaClass;
-
-				switch (hcaEnum)
+				switch ((MHxD.eHcaClass)hcaClass)
 				{
 					case MHxD.eHcaClass.DMHX_VIRTUAL_PHYSICAL_DEVICE:
 						if (objectId >= VirtualSiInterface.SiPhysDevTagNames.Length)
@@ -2344,9 +2340,7 @@ namespace VirtualSix
 			{
 				string name = null;
 				uint objectId = index & ObjectIdMask;
-				MHxD.eHcaClass hcaEnum = (MHxD.eHcaClass)hcaClass;
-
-				switch (hcaEnum)
+				switch ((MHxD.eHcaClass)hcaClass)
 				{
 					case MHxD.eHcaClass.DMHX_VIRTUAL_PHYSICAL_DEVICE:
 						if (objectId >= VirtualSiInterface.SiPhysDevTagNames.Length)
