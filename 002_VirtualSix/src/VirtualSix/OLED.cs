@@ -1141,280 +1141,280 @@ namespace VirtualSix
 			}
 		}
 		private static void OnBUSChanged(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs args) {
-			OLED OLED1 = ((OLED)(obj));
-			OLED1.Icon_BUS.Foreground = ((OLED1.SendToBus == true) ? OLED1.m_brYellow : OLED1.m_brBlack);
+			OLED oled = ((OLED)(obj));
+			oled.Icon_BUS.Foreground = ((oled.SendToBus == true) ? oled.m_brYellow : oled.m_brBlack);
 		}
 
 		private static void OnCompChanged(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs args) {
-			OLED OLED1 = ((OLED)(obj));
-			SolidColorBrush brush1 = ((OLED1.Comp == true) ? OLED1.m_brYellow : OLED1.m_brBlack);
-			if (OLED1.IsInputOLED)
-				OLED1.Icon_CMP.Foreground = brush1;
+			OLED oled = ((OLED)(obj));
+			SolidColorBrush brush = ((oled.Comp == true) ? oled.m_brYellow : oled.m_brBlack);
+			if (oled.IsInputOLED)
+				oled.Icon_CMP.Foreground = brush;
 			else
-				OLED1.Icon_oCOMP.Foreground = brush1;
+				oled.Icon_oCOMP.Foreground = brush;
 		}
 
 		private static void OnDelayChanged(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs args) {
-			OLED OLED1 = ((OLED)(obj));
-			SolidColorBrush brush1 = ((OLED1.Delay == true) ? OLED1.m_brYellow : OLED1.m_brBlack);
-			if (OLED1.IsInputOLED)
-				OLED1.Icon_DLY.Foreground = brush1;
+			OLED oled = ((OLED)(obj));
+			SolidColorBrush brush = ((oled.Delay == true) ? oled.m_brYellow : oled.m_brBlack);
+			if (oled.IsInputOLED)
+				oled.Icon_DLY.Foreground = brush;
 			else
-				OLED1.Icon_oDELAY.Foreground = brush1;
+				oled.Icon_oDELAY.Foreground = brush;
 		}
 
 		private static void OnDisplayLine10Changed(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs args) {
-			OLED OLED1 = ((OLED)(obj));
-			OLED1.display10.Text = OLED1.DisplayLine10;
+			OLED oled = ((OLED)(obj));
+			oled.display10.Text = oled.DisplayLine10;
 		}
 		
 		private static void OnDisplayLine11Changed(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs args) {
-			OLED OLED1 = ((OLED)(obj));
-			OLED1.display11.Text = OLED1.DisplayLine11;
+			OLED oled = ((OLED)(obj));
+			oled.display11.Text = oled.DisplayLine11;
 		}
 		
 		private static void OnDisplayLine12Changed(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs args) {
-			OLED OLED1 = ((OLED)(obj));
-			OLED1.display12.Text = OLED1.DisplayLine12;
+			OLED oled = ((OLED)(obj));
+			oled.display12.Text = oled.DisplayLine12;
 		}
 		
 		private static void OnDisplayLine1Changed(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs args) {
-			OLED OLED1 = ((OLED)(obj));
-			OLED1.display1.Text = OLED1.DisplayLine1;
+			OLED oled = ((OLED)(obj));
+			oled.display1.Text = oled.DisplayLine1;
 		}
 		
 		private static void OnDisplayLine2Changed(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs args) {
-			OLED OLED1 = ((OLED)(obj));
-			OLED1.display2.Text = OLED1.DisplayLine2;
+			OLED oled = ((OLED)(obj));
+			oled.display2.Text = oled.DisplayLine2;
 		}
 		
 		private static void OnDisplayLine3Changed(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs args) {
-			OLED OLED1 = ((OLED)(obj));
-			OLED1.display3.Text = OLED1.DisplayLine3;
+			OLED oled = ((OLED)(obj));
+			oled.display3.Text = oled.DisplayLine3;
 		}
 		
 		private static void OnDisplayLine4Changed(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs args) {
-			OLED OLED1 = ((OLED)(obj));
-			OLED1.display4.Text = OLED1.DisplayLine4;
+			OLED oled = ((OLED)(obj));
+			oled.display4.Text = oled.DisplayLine4;
 		}
 		
 		private static void OnDisplayLine5Changed(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs args) {
-			OLED OLED1 = ((OLED)(obj));
-			OLED1.display5.Text = OLED1.DisplayLine5;
+			OLED oled = ((OLED)(obj));
+			oled.display5.Text = oled.DisplayLine5;
 		}
 		
 		private static void OnDisplayLine6Changed(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs args) {
-			OLED OLED1 = ((OLED)(obj));
-			OLED1.display6.Text = OLED1.DisplayLine6;
+			OLED oled = ((OLED)(obj));
+			oled.display6.Text = oled.DisplayLine6;
 		}
 		
 		private static void OnDisplayLine7Changed(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs args) {
-			OLED OLED1 = ((OLED)(obj));
-			OLED1.display7.Text = OLED1.DisplayLine7;
+			OLED oled = ((OLED)(obj));
+			oled.display7.Text = oled.DisplayLine7;
 		}
 		
 		private static void OnDisplayLine8Changed(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs args) {
-			OLED OLED1 = ((OLED)(obj));
-			OLED1.display8.Text = OLED1.DisplayLine8;
+			OLED oled = ((OLED)(obj));
+			oled.display8.Text = oled.DisplayLine8;
 		}
 		
 		private static void OnDisplayLine9Changed(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs args) {
-			OLED OLED1 = ((OLED)(obj));
-			OLED1.display9.Text = OLED1.DisplayLine9;
+			OLED oled = ((OLED)(obj));
+			oled.display9.Text = oled.DisplayLine9;
 		}
 		
 		private static void OnEQChanged(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs args) {
-			OLED OLED1 = ((OLED)(obj));
-			SolidColorBrush brush1 = ((OLED1.EQ == true) ? OLED1.m_brYellow : OLED1.m_brBlack);
-			if (OLED1.IsInputOLED)
-				OLED1.Icon_EQ.Foreground = brush1;
+			OLED oled = ((OLED)(obj));
+			SolidColorBrush brush = ((oled.EQ == true) ? oled.m_brYellow : oled.m_brBlack);
+			if (oled.IsInputOLED)
+				oled.Icon_EQ.Foreground = brush;
 			else
-				OLED1.Icon_oEQ.Foreground = brush1;
+				oled.Icon_oEQ.Foreground = brush;
 		}
 		
 		private static void OnFiltersChanged(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs args) {
-			OLED OLED1 = ((OLED)(obj));
-			OLED1.Icon_FLT.Foreground = ((OLED1.Filters == true) ? OLED1.m_brYellow : OLED1.m_brBlack);
+			OLED oled = ((OLED)(obj));
+			oled.Icon_FLT.Foreground = ((oled.Filters == true) ? oled.m_brYellow : oled.m_brBlack);
         }
 
         private static void OnGateChanged(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs args)
         {
-            OLED OLED1 = ((OLED)(obj));
-            OLED1.Icon_GTE.Foreground = ((OLED1.Gate == true) ? OLED1.m_brYellow : OLED1.m_brBlack);
-            SolidColorBrush brush1 = OLED1.Gate ? OLED1.m_brOrange : new SolidColorBrush(Color.FromRgb(143, 70, 6));
+            OLED oled = ((OLED)(obj));
+            oled.Icon_GTE.Foreground = ((oled.Gate == true) ? oled.m_brYellow : oled.m_brBlack);
+            SolidColorBrush brush = oled.Gate ? oled.m_brOrange : new SolidColorBrush(Color.FromRgb(143, 70, 6));
 
-            OLED1.gateStatusText.Foreground = brush1;
-            OLED1.GateClosed.Stroke = OLED1.m_brBlack;
-            OLED1.GateClosed.Fill = OLED1.m_brBlack;
-            OLED1.gateBox1.Fill = OLED1.Gate ? OLED1.m_brOrange : OLED1.m_brBlack;
-            OLED1.gateBox2.Stroke = brush1;
-            OLED1.gateBox3.Stroke = brush1;
+            oled.gateStatusText.Foreground = brush;
+            oled.GateClosed.Stroke = oled.m_brBlack;
+            oled.GateClosed.Fill = oled.m_brBlack;
+            oled.gateBox1.Fill = oled.Gate ? oled.m_brOrange : oled.m_brBlack;
+            oled.gateBox2.Stroke = brush;
+            oled.gateBox3.Stroke = brush;
         }
         
         private static void OnINSChanged(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs args) {
-			OLED OLED1 = ((OLED)(obj));
-			SolidColorBrush brush1 = ((OLED1.SendToINS == true) ? OLED1.m_brYellow : OLED1.m_brBlack);
-			if (OLED1.IsInputOLED)
-				OLED1.Icon_INS.Foreground = brush1;
+			OLED oled = ((OLED)(obj));
+			SolidColorBrush brush = ((oled.SendToINS == true) ? oled.m_brYellow : oled.m_brBlack);
+			if (oled.IsInputOLED)
+				oled.Icon_INS.Foreground = brush;
 			else
-				OLED1.Icon_oINSERT.Foreground = brush1;
+				oled.Icon_oINSERT.Foreground = brush;
 		}
 		
 		private static void OnIsInputOLEDChanged(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs args) {
-			OLED OLED1 = ((OLED)(obj));
-			Visibility vis1 = OLED1.IsInputOLED ? Visibility.Visible : Visibility.Hidden;
-			OLED1.g_Icons.Visibility = vis1;
-			OLED1.g_Mono.Visibility = vis1;
-			OLED1.g_VCA.Visibility = vis1;
-			OLED1.gOutput.Visibility = OLED1.IsInputOLED ? Visibility.Hidden : Visibility.Visible;
+			OLED oled = ((OLED)(obj));
+			Visibility visibility = oled.IsInputOLED ? Visibility.Visible : Visibility.Hidden;
+			oled.g_Icons.Visibility = visibility;
+			oled.g_Mono.Visibility = visibility;
+			oled.g_VCA.Visibility = visibility;
+			oled.gOutput.Visibility = oled.IsInputOLED ? Visibility.Hidden : Visibility.Visible;
 		}
 		
 		private static void OnLCRChanged(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs args) {
-			OLED OLED1 = ((OLED)(obj));
-			OLED1.DisplayRoutingIcon();
+			OLED oled = ((OLED)(obj));
+			oled.DisplayRoutingIcon();
 		}
 		
 		private static void OnLR_Changed(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs args) {
-			OLED OLED1 = ((OLED)(obj));
-			OLED1.DisplayRoutingIcon();
+			OLED oled = ((OLED)(obj));
+			oled.DisplayRoutingIcon();
 		}
 		
 		private static void OnMic48VChanged(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs args) {
-			OLED OLED1 = ((OLED)(obj));
-			OLED1.Icon_48V.Foreground = ((OLED1.Mic48V == true) ? OLED1.m_brOrange : OLED1.m_brBlack);
+			OLED oled = ((OLED)(obj));
+			oled.Icon_48V.Foreground = ((oled.Mic48V == true) ? oled.m_brOrange : oled.m_brBlack);
 		}
 		
 		private static void OnPhaseChanged(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs args) {
-			OLED OLED1 = ((OLED)(obj));
-			SolidColorBrush brush1 = ((OLED1.Phase == true) ? OLED1.m_brOrange : OLED1.m_brBlack);
-			if (OLED1.IsInputOLED)
-				OLED1.Icon_PHZ.Foreground = brush1;
+			OLED oled = ((OLED)(obj));
+			SolidColorBrush brush = ((oled.Phase == true) ? oled.m_brOrange : oled.m_brBlack);
+			if (oled.IsInputOLED)
+				oled.Icon_PHZ.Foreground = brush;
 			else
-				OLED1.Icon_oPHASE.Foreground = brush1;
+				oled.Icon_oPHASE.Foreground = brush;
 		}
 
 		private static void OnShowCompMeterChanged(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs args) {
-			OLED OLED1 = ((OLED)(obj));
-			Visibility vis1 = OLED1.ShowCompMeter ? Visibility.Visible : Visibility.Hidden;
-			OLED1.g_Level.Visibility = vis1;
+			OLED oled = ((OLED)(obj));
+			Visibility visibility = oled.ShowCompMeter ? Visibility.Visible : Visibility.Hidden;
+			oled.g_Level.Visibility = visibility;
 		}
 
 		private static void OnShowGateStatusChanged(DependencyObject obj, DependencyPropertyChangedEventArgs args)
 		{
-			OLED OLED1 = ((OLED)(obj));
-			Visibility vis1 = OLED1.ShowGateStatus ? Visibility.Visible : Visibility.Hidden;
-			OLED1.gateStatusText.Visibility = vis1;
-			OLED1.gateBox1.Visibility = vis1;
-			OLED1.gateBox2.Visibility = vis1;
-			OLED1.gateBox3.Visibility = vis1;
+			OLED oled = ((OLED)(obj));
+			Visibility visibility = oled.ShowGateStatus ? Visibility.Visible : Visibility.Hidden;
+			oled.gateStatusText.Visibility = visibility;
+			oled.gateBox1.Visibility = visibility;
+			oled.gateBox2.Visibility = visibility;
+			oled.gateBox3.Visibility = visibility;
 		}
 
 		private static void OnShowInputIconsChanged(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs args) {
-			OLED OLED1 = ((OLED)(obj));
-			Visibility vis1 = (OLED1.ShowInputIcons && OLED1.IsInputOLED) ? Visibility.Visible : Visibility.Hidden;
-			OLED1.g_Icons.Visibility = vis1;
+			OLED oled = ((OLED)(obj));
+			Visibility visibility = (oled.ShowInputIcons && oled.IsInputOLED) ? Visibility.Visible : Visibility.Hidden;
+			oled.g_Icons.Visibility = visibility;
 		}
 
 		private static void OnShowLevelMeterChanged(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs args) {
-			OLED OLED1 = ((OLED)(obj));
-			Visibility vis1 = OLED1.ShowLevelMeter ? Visibility.Visible : Visibility.Hidden;
-			OLED1.levelMeter1.Visibility = vis1;
-			OLED1.levelMeterStL.Visibility = vis1;
-			OLED1.levelMeterStR.Visibility = vis1;
-			OLED1.textLevel1.Visibility = vis1;
-			OLED1.textLevel2.Visibility = vis1;
-			OLED1.textLevel3.Visibility = vis1;
-			OLED1.textLevel4.Visibility = vis1;
-			OLED1.textLevel5.Visibility = vis1;
-			OLED1.textLevel6.Visibility = vis1;
-			OLED1.textLevel7.Visibility = vis1;
-			OLED1.textLevel8.Visibility = vis1;
-			OLED1.textLevel9.Visibility = vis1;
-			OLED1.textLevel10.Visibility = vis1;
-			OLED1.textLevel11.Visibility = vis1;
-			OLED1.textLevel12.Visibility = vis1;
+			OLED oled = ((OLED)(obj));
+			Visibility visibility = oled.ShowLevelMeter ? Visibility.Visible : Visibility.Hidden;
+			oled.levelMeter1.Visibility = visibility;
+			oled.levelMeterStL.Visibility = visibility;
+			oled.levelMeterStR.Visibility = visibility;
+			oled.textLevel1.Visibility = visibility;
+			oled.textLevel2.Visibility = visibility;
+			oled.textLevel3.Visibility = visibility;
+			oled.textLevel4.Visibility = visibility;
+			oled.textLevel5.Visibility = visibility;
+			oled.textLevel6.Visibility = visibility;
+			oled.textLevel7.Visibility = visibility;
+			oled.textLevel8.Visibility = visibility;
+			oled.textLevel9.Visibility = visibility;
+			oled.textLevel10.Visibility = visibility;
+			oled.textLevel11.Visibility = visibility;
+			oled.textLevel12.Visibility = visibility;
 		}
 		
 		private static void OnShowVcasChanged(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs args) {
-			OLED OLED1 = ((OLED)(obj));
-			Visibility vis1 = OLED1.ShowVcas ? Visibility.Visible : Visibility.Hidden;
-			OLED1.Icon_Vca1.Visibility = vis1;
-			OLED1.Icon_Vca2.Visibility = vis1;
-			OLED1.Icon_Vca3.Visibility = vis1;
-			OLED1.Icon_Vca4.Visibility = vis1;
-			OLED1.Icon_Vca5.Visibility = vis1;
-			OLED1.Icon_Vca6.Visibility = vis1;
-			OLED1.Icon_Vca7.Visibility = vis1;
-			OLED1.Icon_Vca8.Visibility = vis1;
-			OLED1.Icon_Vca9.Visibility = vis1;
-			OLED1.Icon_Vca10.Visibility = vis1;
-			OLED1.Icon_Vca11.Visibility = vis1;
-			OLED1.Icon_Vca12.Visibility = vis1;
+			OLED oled = ((OLED)(obj));
+			Visibility visibility = oled.ShowVcas ? Visibility.Visible : Visibility.Hidden;
+			oled.Icon_Vca1.Visibility = visibility;
+			oled.Icon_Vca2.Visibility = visibility;
+			oled.Icon_Vca3.Visibility = visibility;
+			oled.Icon_Vca4.Visibility = visibility;
+			oled.Icon_Vca5.Visibility = visibility;
+			oled.Icon_Vca6.Visibility = visibility;
+			oled.Icon_Vca7.Visibility = visibility;
+			oled.Icon_Vca8.Visibility = visibility;
+			oled.Icon_Vca9.Visibility = visibility;
+			oled.Icon_Vca10.Visibility = visibility;
+			oled.Icon_Vca11.Visibility = visibility;
+			oled.Icon_Vca12.Visibility = visibility;
 		}
 		
 		private static void OnVca10Changed(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs args) {
-			OLED OLED1 = ((OLED)(obj));
-			OLED1.Icon_Vca10.Fill = ((OLED1.Vca10 == true) ? OLED1.m_brYellow : OLED1.m_brBlack);
+			OLED oled = ((OLED)(obj));
+			oled.Icon_Vca10.Fill = ((oled.Vca10 == true) ? oled.m_brYellow : oled.m_brBlack);
 		}
 		
 		private static void OnVca11Changed(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs args) {
-			OLED OLED1 = ((OLED)(obj));
-			OLED1.Icon_Vca11.Fill = ((OLED1.Vca11 == true) ? OLED1.m_brYellow : OLED1.m_brBlack);
+			OLED oled = ((OLED)(obj));
+			oled.Icon_Vca11.Fill = ((oled.Vca11 == true) ? oled.m_brYellow : oled.m_brBlack);
 		}
 		
 		private static void OnVca12Changed(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs args) {
-			OLED OLED1 = ((OLED)(obj));
-			OLED1.Icon_Vca12.Fill = ((OLED1.Vca12 == true) ? OLED1.m_brYellow : OLED1.m_brBlack);
+			OLED oled = ((OLED)(obj));
+			oled.Icon_Vca12.Fill = ((oled.Vca12 == true) ? oled.m_brYellow : oled.m_brBlack);
 		}
 		
 		private static void OnVca1Changed(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs args) {
-			OLED OLED1 = ((OLED)(obj));
-			OLED1.Icon_Vca1.Fill = ((OLED1.Vca1 == true) ? OLED1.m_brYellow : OLED1.m_brBlack);
+			OLED oled = ((OLED)(obj));
+			oled.Icon_Vca1.Fill = ((oled.Vca1 == true) ? oled.m_brYellow : oled.m_brBlack);
 		}
 		
 		private static void OnVca2Changed(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs args) {
-			OLED OLED1 = ((OLED)(obj));
-			OLED1.Icon_Vca2.Fill = ((OLED1.Vca2 == true) ? OLED1.m_brYellow : OLED1.m_brBlack);
+			OLED oled = ((OLED)(obj));
+			oled.Icon_Vca2.Fill = ((oled.Vca2 == true) ? oled.m_brYellow : oled.m_brBlack);
 		}
 		
 		private static void OnVca3Changed(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs args) {
-			OLED OLED1 = ((OLED)(obj));
-			OLED1.Icon_Vca3.Fill = ((OLED1.Vca3 == true) ? OLED1.m_brYellow : OLED1.m_brBlack);
+			OLED oled = ((OLED)(obj));
+			oled.Icon_Vca3.Fill = ((oled.Vca3 == true) ? oled.m_brYellow : oled.m_brBlack);
 		}
 		
 		private static void OnVca4Changed(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs args) {
-			OLED OLED1 = ((OLED)(obj));
-			OLED1.Icon_Vca4.Fill = ((OLED1.Vca4 == true) ? OLED1.m_brYellow : OLED1.m_brBlack);
+			OLED oled = ((OLED)(obj));
+			oled.Icon_Vca4.Fill = ((oled.Vca4 == true) ? oled.m_brYellow : oled.m_brBlack);
 		}
 		
 		private static void OnVca5Changed(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs args) {
-			OLED OLED1 = ((OLED)(obj));
-			OLED1.Icon_Vca5.Fill = ((OLED1.Vca5 == true) ? OLED1.m_brYellow : OLED1.m_brBlack);
+			OLED oled = ((OLED)(obj));
+			oled.Icon_Vca5.Fill = ((oled.Vca5 == true) ? oled.m_brYellow : oled.m_brBlack);
 		}
 		
 		private static void OnVca6Changed(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs args) {
-			OLED OLED1 = ((OLED)(obj));
-			OLED1.Icon_Vca6.Fill = ((OLED1.Vca6 == true) ? OLED1.m_brYellow : OLED1.m_brBlack);
+			OLED oled = ((OLED)(obj));
+			oled.Icon_Vca6.Fill = ((oled.Vca6 == true) ? oled.m_brYellow : oled.m_brBlack);
 		}
 		
 		private static void OnVca7Changed(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs args) {
-			OLED OLED1 = ((OLED)(obj));
-			OLED1.Icon_Vca7.Fill = ((OLED1.Vca7 == true) ? OLED1.m_brYellow : OLED1.m_brBlack);
+			OLED oled = ((OLED)(obj));
+			oled.Icon_Vca7.Fill = ((oled.Vca7 == true) ? oled.m_brYellow : oled.m_brBlack);
 		}
 		
 		private static void OnVca8Changed(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs args) {
-			OLED OLED1 = ((OLED)(obj));
-			OLED1.Icon_Vca8.Fill = ((OLED1.Vca8 == true) ? OLED1.m_brYellow : OLED1.m_brBlack);
+			OLED oled = ((OLED)(obj));
+			oled.Icon_Vca8.Fill = ((oled.Vca8 == true) ? oled.m_brYellow : oled.m_brBlack);
 		}
 		
 		private static void OnVca9Changed(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs args) {
-			OLED OLED1 = ((OLED)(obj));
-			OLED1.Icon_Vca9.Fill = ((OLED1.Vca9 == true) ? OLED1.m_brYellow : OLED1.m_brBlack);
+			OLED oled = ((OLED)(obj));
+			oled.Icon_Vca9.Fill = ((oled.Vca9 == true) ? oled.m_brYellow : oled.m_brBlack);
 		}
 		
 		private static void On__CChanged(System.Windows.DependencyObject obj, System.Windows.DependencyPropertyChangedEventArgs args) {
-			OLED OLED1 = ((OLED)(obj));
-			OLED1.DisplayRoutingIcon();
+			OLED oled = ((OLED)(obj));
+			oled.DisplayRoutingIcon();
 		}
 		
 		private void DisplayRoutingIcon() {
