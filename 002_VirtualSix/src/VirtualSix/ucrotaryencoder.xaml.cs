@@ -139,10 +139,10 @@ namespace VirtualSix {
         }
         
         private void SetEncoderData(object sender, VCommon.LongEventArgs e) {
-            int anInt = 1;
+            int segmentMask = 1;
             for (short i = 0; (i < RotaryEncoder.LightCount); i = ((short)((i + 1)))) {
-                this.SetEncoderSegment(i, ((e.data & anInt) != 0));
-                anInt = (anInt << 1);
+                this.SetEncoderSegment(i, ((e.data & segmentMask) != 0));
+                segmentMask = (segmentMask << 1);
             }
         }
         

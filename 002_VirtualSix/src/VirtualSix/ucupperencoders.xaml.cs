@@ -20,10 +20,10 @@ namespace VirtualSix {
         
         public bool SetEncoderData(string Name, int data) {
             if (((string)(this.encoder.Tag) == Name)) {
-                int anInt = 1;
+                int segmentMask = 1;
                 for (short i = 0; (i < RotaryEncoder.LightCount); i = ((short)((i + 1)))) {
-                    this.encoder.SetEncoderSegment(i, ((data & anInt) != 0));
-                    anInt = (anInt << 1);
+                    this.encoder.SetEncoderSegment(i, ((data & segmentMask) != 0));
+                    segmentMask = (segmentMask << 1);
                 }
                 return true;
             }
