@@ -189,9 +189,8 @@ namespace VirtualSix
 			try
 			{
 				string tag = null;
-				uint indexId = (index & 0xff);
-				SiCompact.eHcaClass eHcaClass = (SiCompact.eHcaClass)hcaClass;
-				switch (eHcaClass)
+				uint indexId = (index & ObjectIdMask);
+				switch ((SiCompact.eHcaClass)hcaClass)
 				{
 					case SiCompact.eHcaClass.DMHX_VIRTUAL_PHYSICAL_DEVICE:
 						if (indexId >= VirtualSiInterface.SiPhysDevTagNames.Length)
@@ -236,9 +235,8 @@ namespace VirtualSix
 			try
 			{
 				string tag = null;
-				uint indexId = (index & 0xff);
-				SiCompact.eHcaClass eHcaClass = (SiCompact.eHcaClass)hcaClass;
-				switch (eHcaClass)
+				uint indexId = (index & ObjectIdMask);
+				switch ((SiCompact.eHcaClass)hcaClass)
 				{
 					case SiCompact.eHcaClass.DMHX_VIRTUAL_PHYSICAL_DEVICE:
 						if (indexId >= VirtualSiInterface.SiPhysDevTagNames.Length)
@@ -451,8 +449,7 @@ namespace VirtualSix
 			try
 			{
 				string tag = null;
-				const int objectIdMask = 0xff;
-				int objectId = (index & objectIdMask);
+				int objectId = (index & ObjectIdMask);
 				bool scribbleStripIndex = (index & 0x8000) != 0;
 				if (scribbleStripIndex)
 				{
@@ -806,7 +803,7 @@ namespace VirtualSix
 
 		public bool IsHcaClassValid(UInt32 hcaClass)
 		{
-			return hcaClass == 514;
+			return hcaClass == (uint)SiCompact.eHcaClass.DMHX_VIRTUAL_PHYSICAL_DEVICE;
 		}
 
 		public void RequestPatchingRefresh()
