@@ -1277,10 +1277,10 @@ namespace VirtualSix
             MHxD.eLedColours colour;
             int control;
             control = e.data & 0x70;
-            if (control == (int)0)
+            if (control == 0)
             {
                 colour = (MHxD.eLedColours)(e.data & 0x0f);
-                retVal = (colour == 0) ? false : true;
+                retVal = (colour == MHxD.eLedColours.TRI_SW_COLOUR_OFF) ? false : true;
             }
             return retVal;
         }
@@ -1937,9 +1937,9 @@ namespace VirtualSix
         private void patchGrid_eventCellClicked(object sender, PatchGridCellClickedEventArgs e)
         {
             // generate a patch event based on grid click
-            int sourceChannel = e.cellClicked.Pos.X + 1;
+            int column = e.cellClicked.Pos.X + 1;
             // Both the column and the row are made 1-based before the mapping methods are called.
-            int destChannel = e.cellClicked.Pos.Y + 1;
+            int row = e.cellClicked.Pos.Y + 1;
 
             PatchEvent pEvent = new PatchEvent();
             pEvent.PatchAction = EPatchActionType.E_PATCH_ACTION_TYPE_USER_CHANGE;
@@ -1954,13 +1954,13 @@ namespace VirtualSix
             switch (currentClassification)
             {
                 case EPatchClassificationType.E_PATCH_CLASSIFICATION_TYPE_INPUT:
-                    sourceInfoFromModuleAndOffset(patchGridPhysChannelsPerModule, currentModule, sourceChannel, out sourceType, out resultSourceChannel);
-                    destInfoFromLayerAndOffset(VirtualSiInterface.ConsoleType, currentBay, currentLayer, destChannel, out destType, out resultDestChannel);
+                    sourceInfoFromModuleAndOffset(patchGridPhysChannelsPerModule, currentModule, column, out sourceType, out resultSourceChannel);
+                    destInfoFromLayerAndOffset(VirtualSiInterface.ConsoleType, currentBay, currentLayer, row, out destType, out resultDestChannel);
                     break;
                 case EPatchClassificationType.E_PATCH_CLASSIFICATION_TYPE_OUTPUT:
                 case EPatchClassificationType.E_PATCH_CLASSIFICATION_TYPE_DIRECTOUT:
-                    sourceInfoFromLayerAndOffset(currentLayer, destChannel, out sourceType, out resultSourceChannel);
-                    destInfoFromModuleAndOffset(currentModule, sourceChannel, out destType, out resultDestChannel);
+                    sourceInfoFromLayerAndOffset(currentLayer, row, out sourceType, out resultSourceChannel);
+                    destInfoFromModuleAndOffset(currentModule, column, out destType, out resultDestChannel);
                     break;
                 default:
                     // Unknown modes send an event with invalid types and channel -1.
