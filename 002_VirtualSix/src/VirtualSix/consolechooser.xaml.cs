@@ -47,12 +47,12 @@ namespace VirtualSix
 			buttonConsoleTypeZenleLix24.Visibility = ((!showZenleLix) ? Visibility.Hidden : Visibility.Visible);
 			buttonConsoleTypeZenleLix32.Visibility = ((!showZenleLix) ? Visibility.Hidden : Visibility.Visible);
 			conType = eConsoleTypes.MHXD_TYPE_1;
-			eConsoleTypes num = (eConsoleTypes)Settings.Default.MRUConsole1;
-			if (num != 0)
+			eConsoleTypes mruConsoleType = (eConsoleTypes)Settings.Default.MRUConsole1;
+			if (mruConsoleType != eConsoleTypes.NONE)
 			{
 				buttonMRUConsole1.Visibility = Visibility.Visible;
 				buttonMRUConsole1.IsDefault = true;
-				switch (num)
+				switch (mruConsoleType)
 				{
 				case eConsoleTypes.MHXD_TYPE_1:
 					conType = eConsoleTypes.MHXD_TYPE_1;
