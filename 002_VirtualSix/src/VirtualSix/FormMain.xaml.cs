@@ -93,8 +93,8 @@ namespace VirtualSix
         private Point scrollStartOffset;
         private Point scrollStartPoint;
         private Point scrollTarget;
-        private SplashScreen splash1;
-        private WindowSplash splash2;
+        private SplashScreen splashScreen;
+        private WindowSplash splashWindow;
         private string statusLabelText;
         private double? testHarnessHeight;
         private Point? testHarnessPos;
@@ -157,8 +157,8 @@ namespace VirtualSix
             hideSplash = CheckForHideSplash();
             if (!hideSplash)
             {
-                splash1 = new SplashScreen(@"Images\splash1.png");
-                splash1.Show(autoClose: false);
+                splashScreen = new SplashScreen(@"Images\splash1.png");
+                splashScreen.Show(autoClose: false);
             }
             VirtualSiInterface.FormMain = this;
             // this call is important to make the addon ribbon tabs visible
@@ -530,8 +530,8 @@ namespace VirtualSix
             VC = ConsoleFactory.CreateConsole(consoleType);
             if (!hideSplash)
             {
-                splash2 = new WindowSplash(false);
-                splash2.Show();
+                splashWindow = new WindowSplash(false);
+                splashWindow.Show();
             }
             VirtualSiInterface.Touchscreen = VirtualSiInterface.IStratComms.CreateTouchscreen();
             VirtualSiInterface.Touchscreen.Owner = this;
@@ -823,8 +823,8 @@ namespace VirtualSix
 
         private void HelpAboutCommand(object target, ExecutedRoutedEventArgs args)
         {
-            splash2 = new WindowSplash(true);
-            splash2.ShowDialog();
+            splashWindow = new WindowSplash(true);
+            splashWindow.ShowDialog();
         }
 
         private bool IsDeleteTempData()
@@ -1006,18 +1006,18 @@ namespace VirtualSix
             remoteControl.Background = new SolidColorBrush(Color.FromRgb(16, 16, 16));
             var viewBox = new Viewbox();
             viewBox.Child = remoteControl;
-            var panAndZoomIOModuleConfig = new PanAndZoomViewer();
-            panAndZoomIOModuleConfig.Background = new SolidColorBrush(Color.FromRgb(16, 16, 16));
-            panAndZoomIOModuleConfig.Name = "panAndZoomIOModuleConfig";
-            panAndZoomIOModuleConfig.Content = viewBox;
-            panAndZoomIOModuleConfig.VerticalAlignment = VerticalAlignment.Top;
+            var panAndZoomFatRemoteControl = new PanAndZoomViewer();
+            panAndZoomFatRemoteControl.Background = new SolidColorBrush(Color.FromRgb(16, 16, 16));
+            panAndZoomFatRemoteControl.Name = "panAndZoomIOModuleConfig";
+            panAndZoomFatRemoteControl.Content = viewBox;
+            panAndZoomFatRemoteControl.VerticalAlignment = VerticalAlignment.Top;
             var result = new DockableWindow();
             result.FloatingLocation = fatRemoteControlPos;
             result.FloatingSize = new Size(fatRemoteControlWidth ?? 750,
                                            fatRemoteControlHeight ?? SystemParameters.PrimaryScreenHeight * 0.4);
             result.Name = "FatRemoteControl";
             result.Title = "Fat Channel Remote Control";
-            result.Child = panAndZoomIOModuleConfig;
+            result.Child = panAndZoomFatRemoteControl;
             result.Guid = new Guid(GuidFatRemoteControl);
             remoteControl.Unloaded += delegate(object sender, RoutedEventArgs e)
                                           {
@@ -1029,10 +1029,10 @@ namespace VirtualSix
                                                   var viewBoxIO = (Viewbox)fatRemoteControl.Parent;
                                                   if (viewBoxIO.Parent is PanAndZoomViewer)
                                                   {
-                                                      var panAndZoomIOModuleConfig2TouchReceiver = (PanAndZoomViewer)viewBoxIO.Parent;
-                                                      if (panAndZoomIOModuleConfig2TouchReceiver.Parent is DockableWindow)
+                                                      var panAndZoomViewer = (PanAndZoomViewer)viewBoxIO.Parent;
+                                                      if (panAndZoomViewer.Parent is DockableWindow)
                                                       {
-                                                          var dockableWindow = (DockableWindow)panAndZoomIOModuleConfig2TouchReceiver.Parent;
+                                                          var dockableWindow = (DockableWindow)panAndZoomViewer.Parent;
                                                           if (dockableWindow.FloatingLocation != null)
                                                           {
                                                               fatRemoteControlPos = dockableWindow.FloatingLocation.Value;
@@ -1075,12 +1075,12 @@ namespace VirtualSix
                                                    var viewBoxIO = (Viewbox)mC.Parent;
                                                    if (viewBoxIO.Parent is PanAndZoomViewer)
                                                    {
-                                                       var panAndZoomIOModuleConfig2TouchReceiver =
+                                                       var panAndZoomViewer =
                                                            (PanAndZoomViewer)viewBoxIO.Parent;
-                                                       if (panAndZoomIOModuleConfig2TouchReceiver.Parent is DockableWindow)
+                                                       if (panAndZoomViewer.Parent is DockableWindow)
                                                        {
                                                            var dockableWindow =
-                                                               (DockableWindow)panAndZoomIOModuleConfig2TouchReceiver.Parent;
+                                                               (DockableWindow)panAndZoomViewer.Parent;
                                                            if (dockableWindow.FloatingLocation != null)
                                                            {
                                                                moduleConfigWidth = dockableWindow.FloatingSize.Width;
@@ -1140,12 +1140,12 @@ namespace VirtualSix
                                                       var viewBoxIO = (Viewbox)tHW.Parent;
                                                       if (viewBoxIO.Parent is PanAndZoomViewer)
                                                       {
-                                                          var panAndZoomIOModuleConfig2TouchReceiver =
+                                                          var panAndZoomViewer =
                                                               (PanAndZoomViewer)viewBoxIO.Parent;
-                                                          if (panAndZoomIOModuleConfig2TouchReceiver.Parent is DockableWindow)
+                                                          if (panAndZoomViewer.Parent is DockableWindow)
                                                           {
                                                               var dockableWindow =
-                                                                  (DockableWindow)panAndZoomIOModuleConfig2TouchReceiver.Parent;
+                                                                  (DockableWindow)panAndZoomViewer.Parent;
                                                               if (dockableWindow.FloatingLocation != null)
                                                               {
                                                                   testHarnessWidth = dockableWindow.FloatingSize.Width;
@@ -1283,9 +1283,9 @@ namespace VirtualSix
             {
                 CreateVirtualConsole(VirtualSiInterface.ConsoleType);
             }
-            if (splash1 != null)
+            if (splashScreen != null)
             {
-                splash1.Close(TimeSpan.FromSeconds(0.0));
+                splashScreen.Close(TimeSpan.FromSeconds(0.0));
             }
         }
 
@@ -1356,10 +1356,10 @@ namespace VirtualSix
                 {
                     str = showNameStr;
                     string showPathStr = ConDb.Instance.ShowFilePath;
-                    string showNameStr2 = ConDb.Instance.ShowFileName;
+                    string showFileNameStr = ConDb.Instance.ShowFileName;
                     if (showPathStr != null && showPathStr != string.Empty
-                        && showNameStr2 != null && showNameStr2 != string.Empty)
-                        str += " (" + showPathStr + showNameStr2 + ")";
+                        && showFileNameStr != null && showFileNameStr != string.Empty)
+                        str += " (" + showPathStr + showFileNameStr + ")";
                     str += " - ";
                 }
             }
