@@ -75,8 +75,8 @@ namespace VirtualSix
       private System.Windows.Controls.TextBlock[] rangeTextBlock = new System.Windows.Controls.TextBlock[8];
       private bool? showAllInputs = false;
       private bool? showAllOutputs = false;
-      private SStageBoxCardInfo[] stageBoxCardInfo = new SStageBoxCardInfo[255];
-      private StageBoxCardSlot[] stageBoxCardSlot = new StageBoxCardSlot[12];
+      private SStageBoxCardInfo[] stageBoxCardInfo = new SStageBoxCardInfo[StageBoxCardTypeMax];
+      private StageBoxCardSlot[] stageBoxCardSlot = new StageBoxCardSlot[StageBoxSlots];
 
       public IOModuleConfig()
       {
@@ -482,8 +482,8 @@ namespace VirtualSix
          stageBoxCardInfo[0x02].PartNumber = "RS2425SP (1.949.421)";
          stageBoxCardInfo[0x02].CardNotes = "Compact Stage Box slots A&B, C&D, I&J only";
          // Pellenor and Valvalix (MADI) Compact Stage Rack MADI card yields 64 input, 64 output.
-         stageBoxCardInfo[0x18].InputChannels = 64;
-         stageBoxCardInfo[0x18].OutputChannels = 64;
+         stageBoxCardInfo[0x18].InputChannels = MADIChannelCount;
+         stageBoxCardInfo[0x18].OutputChannels = MADIChannelCount;
          stageBoxCardInfo[0x18].CardWidth = 2;
          stageBoxCardInfo[0x18].CardName = StageBoxCardTypeName_18_MADI;
          stageBoxCardInfo[0x18].PartNumber = "RS2426SP (1.949.430/431/433)";
@@ -868,7 +868,7 @@ namespace VirtualSix
       {
          int startChannelNumber = (int)StageBoxCardSlotEnum.A;
          bool addSelected = false;
-         int maxChannels = stageBoxCardSlot.CardType == nsTxlaD21.EStageRackCardID.ID_MADI ? 64 : COBRANETChannelCount;
+         int maxChannels = stageBoxCardSlot.CardType == nsTxlaD21.EStageRackCardID.ID_MADI ? MADIChannelCount : COBRANETChannelCount;
          nsTxlaD21.EEnabledChannels maxChannelsEnabled = stageBoxCardSlot.CardType == nsTxlaD21.EStageRackCardID.ID_MADI ? nsTxlaD21.EEnabledChannels.ChEnabled_64 : nsTxlaD21.EEnabledChannels.ChEnabled_32;
          var enabledInputs = stageBoxCardSlot.EnabledInputChannels;
          // If unset set to max.
@@ -1668,7 +1668,7 @@ namespace VirtualSix
                {
                   stageBoxCardSlot[stageBoxCardPosition].TextBlockInputRange.Text = noEnabledChannelsIndicator;
                }
-               else if (endInputRangeChannel >= 64)
+               else if (endInputRangeChannel >= RangeMaximum)
                {
                   stageBoxCardSlot[stageBoxCardPosition].TextBlockInputRange.Text = outOfRangeIndicator;
                }
@@ -1690,9 +1690,9 @@ namespace VirtualSix
                      {
                         endInputRangeChannel += channels.Value;
                      }
-                     if (endInputRangeChannel > 64)
+                     if (endInputRangeChannel > RangeMaximum)
                      {
-                        endInputRangeChannel = 64;
+                        endInputRangeChannel = RangeMaximum;
                      }
                      stageBoxCardSlot[stageBoxCardPosition].InputRangeStart = inputRangeStart;
                      stageBoxCardSlot[stageBoxCardPosition].TextBlockInputRange.Text = stageBoxCardSlot[stageBoxCardPosition].InputRangeStart + "-" + endInputRangeChannel;
@@ -1706,7 +1706,7 @@ namespace VirtualSix
                {
                   stageBoxCardSlot[stageBoxCardPosition].TextBlockOutputRange.Text = noEnabledChannelsIndicator;
                }
-               else if (endOutputRangeChannel >= 64)
+               else if (endOutputRangeChannel >= RangeMaximum)
                {
                   stageBoxCardSlot[stageBoxCardPosition].TextBlockOutputRange.Text = outOfRangeIndicator;
                }
@@ -1721,9 +1721,9 @@ namespace VirtualSix
                   {
                      outputRangeStart = endOutputRangeChannel + 1; // Assume contiguous.
                      endOutputRangeChannel += outputs.Value;
-                     if (endOutputRangeChannel > 64)
+                     if (endOutputRangeChannel > RangeMaximum)
                      {
-                        endOutputRangeChannel = 64;
+                        endOutputRangeChannel = RangeMaximum;
                      }
                      this.stageBoxCardSlot[stageBoxCardPosition].OutputRangeStart = outputRangeStart;
                      this.stageBoxCardSlot[stageBoxCardPosition].TextBlockOutputRange.Text = outputRangeStart + "-" + endOutputRangeChannel;
