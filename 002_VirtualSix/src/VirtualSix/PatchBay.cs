@@ -16,7 +16,7 @@ namespace VirtualSix
             this.patching = patching;
             this.bay = bay;
 
-            patchLayer = new PatchLayer[4];
+            patchLayer = new PatchLayer[VirtualConstants.LayersPerBay];
             for (int i = 0; i < patchLayer.Length; i++)
             {
                 patchLayer[i] = new PatchLayer(this.patching, this.bay, i);

@@ -313,7 +313,7 @@ namespace VirtualSix
                         {
                             layerOffset = 0; //Offset for the dest channels - i.e. The Matrix mixes!
                             proChan = 1;
-                            for (int i = proChan; i < proChan + 8; i++)
+                            for (int i = proChan; i < proChan + VirtualConstants.MatrixMixes; i++)
                                 patching.subscribeToMatrixMixPatchEvents(i, new EventHandler<PatchEventEventArgs>(this.PatchEventForMatrixMix));
 
                             layerOffset2 = 0;
